@@ -1,0 +1,9 @@
+namespace Renrorio.Graphics {
+    /// <summary>
+    /// Each value selects one kind of debug overlay.
+    /// </summary>
+    public enum DebugHudeModes {
+        TotalActors,
+        GatesAndTriggersVisible
+    }
+}
