@@ -83,9 +83,9 @@ namespace Renrorio
 			
 			// These scene entries and the song and mode settings below come after base.Initialize,
 			// since they use SceneManager and ActionMode.Instance as they stand after that call.
-			SceneManager.SetSceneTableEntry(Scenes.TitleMenu, new SoulcasterOneTitleMenu());
+			SceneManager.SetSceneTableEntry(Scenes.TitleScreen, new SoulcasterOneTitleMenu());
 			SceneManager.SetSceneTableEntry(Scenes.Credits, new SoulcasterOneCredits());
-			SceneManager.SetSceneTableEntry(Scenes.Statistics, new SoulcasterOnePlayStatistics());
+			SceneManager.SetSceneTableEntry(Scenes.PlayStatistics, new SoulcasterOnePlayStatistics());
 			
 			SceneManager.TitleMenu.Song = Songs.Title;
 			
@@ -164,11 +164,11 @@ namespace Renrorio
             
             // The trailing true is passed only for these two wind and stream sounds; their volumes
             // are much lower than the rest because they keep playing.
-            SoundPlayer.LoadSfxAsset(SoundEffects.WindLoop, "wind_lp", .07f, true);
-            SoundPlayer.LoadSfxAsset(SoundEffects.CreekLoop, "stream_lp", .12f, true);
+            SoundPlayer.LoadSfxAsset(SoundEffects.Wind_lp, "wind_lp", .07f, true);
+            SoundPlayer.LoadSfxAsset(SoundEffects.Stream_lp, "stream_lp", .12f, true);
 
 			// This is the one call that passes false explicitly for that last argument.
-			SoundPlayer.LoadSfxAsset(SoundEffects.Logo, "logo", .2f, false);
+			SoundPlayer.LoadSfxAsset(SoundEffects.TelraNixLogo, "logo", .2f, false);
 		}
 		
 	}

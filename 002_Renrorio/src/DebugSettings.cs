@@ -1,5 +1,4 @@
 using Renrorio.Actors.Creatures.Heroes;
-using Renrorio.Map;
 using Renrorio.MapData;
 
 namespace Renrorio

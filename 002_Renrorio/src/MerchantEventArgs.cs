@@ -1,4 +1,3 @@
-using Renrorio.Inventory;
 
 
 namespace Renrorio

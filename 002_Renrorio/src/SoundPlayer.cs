@@ -1,7 +1,6 @@
 using System;
 
 using Auxiliary;
-using EasyStorage;
 using Renrorio.Actors;
 using Renrorio.Actors.Creatures;
 using Renrorio.MapData;
@@ -9,10 +8,8 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Media;
-using Microsoft.Xna.Framework.Storage;
 using System.IO;
 using System.Collections.Generic;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input.Touch;
 using Renrorio.Graphics;
 using Renrorio.GameModes;
@@ -120,7 +117,7 @@ namespace Renrorio {
             if (!DebugSettings.PlaySoundEffects)
                 return;
 
-            if (sound == SoundEffects.NO_SFX)
+            if (sound == SoundEffects.NONE)
                 return;
 
             // Throws KeyNotFoundException for an effect never loaded.

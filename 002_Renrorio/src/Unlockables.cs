@@ -14,6 +14,17 @@ namespace Renrorio {
         /// NoAeox is implicitly 10 and MerchantMode 11, following the explicit 9.
         /// </summary>
         NoAeox,
-        MerchantMode
+        MerchantMode,
+        Tank,
+        Bomber,
+        VeryHard,
+        BeastMode,
+        Summoner,
+        Explosives,
+        TrueEnding,
+        /// <summary>
+        /// The statistics screen's name for HardMode.
+        /// </summary>
+        Hard = HardMode
     }
 }

@@ -1,12 +1,8 @@
 using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Renrorio.Settings;
-using Renrorio.DataProcessing;
-using EasyStorage;
 using Renrorio.MapData;
 using Renrorio.GameModes;
 

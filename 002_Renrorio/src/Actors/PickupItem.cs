@@ -2,7 +2,6 @@ using System;
 using Renrorio.Actors.Creatures;
 using Renrorio.MapData;
 using Renrorio.GameModes;
-using Renrorio.GameEngine;
 
 namespace Renrorio.Actors
 {

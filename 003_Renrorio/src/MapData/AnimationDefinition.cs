@@ -18,6 +18,17 @@ namespace Renrorio.MapData
 			TileStart.FrameDelay = TileIndex.GetFrameRateFromFloat(frameRate);
 		}
 
+		/// <summary>
+		/// Sets the frame count and keeps the frame delay the index already holds.
+		/// </summary>
+		public AnimationDefinition(TileSheets tileSheet, TileIndex index, int frames, int frameSkip)
+		{
+			TileSheet = tileSheet;
+			TileStart = index;
+			FrameSkip = frameSkip;
+			TileStart.FrameCount = frames;
+		}
+
 		public AnimationDefinition(TileSheets tileSheet, TileIndex index, int frameSkip)
 		{
 			TileSheet = tileSheet;

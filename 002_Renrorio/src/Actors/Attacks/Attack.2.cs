@@ -14,7 +14,7 @@ namespace Renrorio.Actors.Attacks
 			: base(attacker, damage, spawnPoint, tile)
 		{
 			this.Sprite = TileFactory.CreateMiscTile(new Renrorio.MapData.TileIndex(0, 0), 4, 0.25f);
-			this.clipType = Attack.ClipTypes.Flying;
+			this.clipType = ClipTypes.Flying;
 
 			this.Glide.SetVectors(spawnPoint, targetPoint, speed);
 			// The life is set in frames so the sickle fades at the attacker's range, for example

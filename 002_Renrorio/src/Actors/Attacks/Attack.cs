@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework;
 using Renrorio.MapData;
 using Renrorio.Graphics;
 using Renrorio.Actors.Creatures;
-using Renrorio.Actors.Creatures.Enemies;
 
 namespace Renrorio.Actors.Attacks
 {

@@ -2,8 +2,6 @@ using Microsoft.Xna.Framework;
 using Renrorio.MapData;
 using Renrorio.Graphics;
 using Renrorio.Actors;
-using Renrorio.Actors.Constructs;
-using Renrorio.Actors.Items;
 using Renrorio.Actors.Creatures;
 
 namespace Renrorio.Actors.Attacks

@@ -3,8 +3,6 @@ using Renrorio.Actors.Creatures;
 using Microsoft.Xna.Framework;
 using Renrorio.Graphics;
 using Renrorio.MapData;
-using Renrorio.Actors.Creatures.Enemies;
-using Renrorio.Actors.Creatures.LobCreatures;
 
 namespace Renrorio.Actors.Attacks
 {

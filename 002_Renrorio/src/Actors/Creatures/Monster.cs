@@ -310,14 +310,14 @@ namespace Renrorio.Actors.Creatures
 				return (PickupItem) null;
 			int num = SoulcasterGame.RandomNumber(0, 100);
 			if (num < 10 && !Renrorio.GameModes.ActionMode.IsHardMode)
-				return new PickupItem((InventoryItem) new WizardScroll());
+				return new PickupItem((Item) new WizardScroll());
 			if (num < 20 && !Renrorio.GameModes.ActionMode.IsHardMode)
-				return new PickupItem((InventoryItem) new HealthPotion());
+				return new PickupItem((Item) new HealthPotion());
 			if (num < 30)
-				return new PickupItem((InventoryItem) new BagOfGold(50));
+				return new PickupItem((Item) new BagOfGold(50));
 			if (num < 50)
-				return new PickupItem((InventoryItem) new BagOfGold(100));
-			return new PickupItem((InventoryItem) new BagOfGold(25));
+				return new PickupItem((Item) new BagOfGold(100));
+			return new PickupItem((Item) new BagOfGold(25));
 		}
 
 		private System.Collections.Generic.List<Path> _pathsAvailable = new System.Collections.Generic.List<Path>();

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
-using Renrorio.Actors.Creatures.Foes;
 using Renrorio.Graphics;
 using Renrorio.Items;
 using Renrorio.MapData;
@@ -425,7 +424,7 @@ namespace Renrorio.Actors.Creatures.Heroes
         /// </summary>
         public int AutoFarm(int budget)
         {
-            if (DebugSettings.AutoFarmMode == AutoFarmMode.Off)
+            if (DebugSettings.AutoFarmMode == AutoFarmModes.Off)
             {
                 return budget;
             }

@@ -3,10 +3,8 @@ using System;
 using Renrorio.Actors.Attacks;
 using Auxiliary;
 using Renrorio.MapData;
-using Renrorio.Screens;
 using Renrorio.Items;
 using Renrorio.Graphics;
-using Flags = Renrorio.MapData.WallObjectList.WallObjects.Flags;
 using Microsoft.Xna.Framework;
 
 namespace Renrorio.Actors.Creatures.Heroes {

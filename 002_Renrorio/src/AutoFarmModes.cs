@@ -1,0 +1,11 @@
+namespace Renrorio
+{
+    /// <summary>
+    /// Whether the debug auto-farm spends gold, and how it picks.
+    /// </summary>
+    public enum AutoFarmModes
+    {
+        Off,
+        Random
+    }
+}

@@ -1,0 +1,4 @@
+namespace Renrorio.Menus
+{
+    delegate void MenuEventHandler(object sender, MenuEventArgs e);
+}

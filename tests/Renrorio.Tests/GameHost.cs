@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using System.Threading;
+using Microsoft.Xna.Framework.Input;
+using Renrorio;
+using Renrorio.GameModes;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Renrorio.Tests
+{
+    /// <summary>
+    /// The real game, started once per test run on a thread of its own with no window and no
+    /// sound, its saved files in a fresh folder. Tests hand it work and drive it frame by frame.
+    /// </summary>
+    static class GameHost
+    {
+        static readonly BlockingCollection<Action> _work = new BlockingCollection<Action>();
+        static readonly FieldInfo _keys = typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static);
+
+        [DllImport("libc")]
+        static extern int setenv(string name, string value, int overwrite);
+
+        public static SoulcasterOne Game { get; private set; }
+
+        public static string StorageRoot { get; private set; }
+
+        static readonly object _startLock = new object();
+        static bool _started;
+
+        /// <summary>
+        /// Starts the game's thread and the game on first use.
+        /// </summary>
+        static void EnsureStarted()
+        {
+            lock (_startLock)
+            {
+                if (_started)
+                    return;
+                _started = true;
+                StorageRoot = Path.Combine(Path.GetTempPath(), "renrorio-tests-" + Guid.NewGuid().ToString("N"));
+                SetEnvironment("XDG_DATA_HOME", StorageRoot);
+                SetEnvironment("SDL_VIDEODRIVER", "offscreen");
+                SetEnvironment("ALSOFT_DRIVERS", "null");
+                SetEnvironment("ALSOFT_LOGLEVEL", "0");
+                Thread thread = new Thread(() =>
+                {
+                    foreach (Action work in _work.GetConsumingEnumerable())
+                        work();
+                });
+                thread.IsBackground = true;
+                thread.Start();
+            }
+            Invoke(() =>
+            {
+                Game = new SoulcasterOne();
+                Game.IsFixedTimeStep = false;
+                Game.RunOneFrame();
+            });
+        }
+
+        static void SetEnvironment(string name, string value)
+        {
+            Environment.SetEnvironmentVariable(name, value);
+            setenv(name, value, 1);
+        }
+
+        /// <summary>
+        /// Runs the work on the game's thread and waits for it.
+        /// </summary>
+        public static void Invoke(Action work)
+        {
+            if (!_started)
+                EnsureStarted();
+            ExceptionDispatchInfo error = null;
+            using (ManualResetEventSlim done = new ManualResetEventSlim())
+            {
+                _work.Add(() =>
+                {
+                    try { work(); }
+                    catch (Exception e) { error = ExceptionDispatchInfo.Capture(e); }
+                    finally { done.Set(); }
+                });
+                done.Wait();
+            }
+            if (error != null)
+                error.Throw();
+        }
+
+        public static void Frames(int count)
+        {
+            Invoke(() =>
+            {
+                for (int i = 0; i < count; i++)
+                    Game.RunOneFrame();
+            });
+        }
+
+        /// <summary>
+        /// Runs frames until the condition holds; false if it did not within the frames given.
+        /// </summary>
+        public static bool RunUntil(Func<bool> condition, int maxFrames)
+        {
+            bool met = false;
+            Invoke(() =>
+            {
+                for (int i = 0; i < maxFrames && !(met = condition()); i++)
+                    Game.RunOneFrame();
+            });
+            return met;
+        }
+
+        /// <summary>
+        /// Holds the keys down for a frame, then lets go for a frame.
+        /// </summary>
+        public static void Press(params Keys[] keys)
+        {
+            Hold(keys);
+            Frames(1);
+            Hold();
+            Frames(1);
+        }
+
+        /// <summary>
+        /// The keys held from now on, in place of any held before.
+        /// </summary>
+        public static void Hold(params Keys[] keys)
+        {
+            Invoke(() =>
+            {
+                List<Keys> held = (List<Keys>)_keys.GetValue(null);
+                held.Clear();
+                held.AddRange(keys);
+            });
+        }
+
+        /// <summary>
+        /// Runs the game to its title screen, leaving any scene it is in.
+        /// </summary>
+        public static void GoToTitle()
+        {
+            Hold();
+            Invoke(() =>
+            {
+                if (SceneManager.CurrentScene != null && !(SceneManager.CurrentScene is Renrorio.Menus.TitleMenu))
+                    SceneManager.SetScene(Scenes.TitleScreen);
+            });
+            Assert.True(RunUntil(() => SceneManager.CurrentScene is Renrorio.Menus.TitleMenu && SceneManager.TitleMenu.HasExclusiveFocus, 2000));
+        }
+    }
+}
