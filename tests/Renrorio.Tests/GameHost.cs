@@ -141,17 +141,34 @@ namespace Renrorio.Tests
         }
 
         /// <summary>
+        /// From the title: New Game, Normal; runs until the first floor plays.
+        /// </summary>
+        public static void StartNewGame()
+        {
+            GoToTitle();
+            Invoke(() => SceneManager.TitleMenu.CurrentMenu.CursorReset());
+            bool overwrite = ActionMode.AutosaveExists;
+            Press(Keys.Enter);
+            Frames(8);
+            Press(Keys.Enter);
+            if (overwrite)
+            {
+                // "Autosave found. Overwrite?" starts on No.
+                Frames(8);
+                Press(Keys.Up);
+                Press(Keys.Enter);
+            }
+            Assert.True(RunUntil(() => SceneManager.CurrentScene is ActionMode, 120));
+        }
+
+        /// <summary>
         /// Runs the game to its title screen, leaving any scene it is in.
         /// </summary>
         public static void GoToTitle()
         {
             Hold();
-            Invoke(() =>
-            {
-                if (SceneManager.CurrentScene != null && !(SceneManager.CurrentScene is Renrorio.Menus.TitleMenu))
-                    SceneManager.SetScene(Scenes.TitleScreen);
-            });
-            Assert.True(RunUntil(() => SceneManager.CurrentScene is Renrorio.Menus.TitleMenu && SceneManager.TitleMenu.HasExclusiveFocus, 2000));
+            Invoke(() => SceneManager.SetScene(Scenes.TitleScreen));
+            Assert.True(RunUntil(() => SceneManager.TitleMenu.HasExclusiveFocus && SceneManager.TitleMenu.Window.AnimationState == Renrorio.Menus.MenuAnimationStates.Open, 100));
         }
     }
 }

@@ -97,12 +97,12 @@ namespace Renrorio.GameModes
 
         public Creature GetNearestFoe(Creature seeker, float rangeInPixels, bool requireLineOfSight, bool flag2)
         {
-            return NearestFoe(seeker, rangeInPixels, foe => !requireLineOfSight || HasLineOfSight(seeker, foe, ClipTypes.Flying, false));
+            return NearestFoe(seeker, rangeInPixels, foe => !requireLineOfSight || HasLineOfSight(seeker, foe, ClipTypes.Flying));
         }
 
         public Creature GetNearestFoeWalkable(Creature seeker, float rangeInPixels)
         {
-            return NearestFoe(seeker, rangeInPixels, foe => HasLineOfSight(seeker, foe, seeker.ClipType, true));
+            return NearestFoe(seeker, rangeInPixels, foe => HasLineOfSight(seeker, foe, seeker.ClipType));
         }
 
         Creature NearestFoe(Creature seeker, float rangeInPixels, System.Func<Creature, bool> reachable)
@@ -135,16 +135,17 @@ namespace Renrorio.GameModes
 
         public bool LineOfSightToCreature(Creature looker, Creature target, ClipTypes clipType)
         {
-            return HasLineOfSight(looker, target, clipType, true);
+            return HasLineOfSight(looker, target, clipType);
         }
 
         /// <summary>
         /// Sends a line-of-sight probe from the looker to the target at once: it sees the target
-        /// unless the floor stops the probe or another creature stands in the way.
+        /// unless the floor stops the probe or a creature of another faction stands in the way
+        /// (attacks pass the attacker's own side).
         /// </summary>
-        bool HasLineOfSight(Creature looker, Creature target, ClipTypes clipType, bool ignoreSameFaction)
+        bool HasLineOfSight(Creature looker, Creature target, ClipTypes clipType)
         {
-            LineOfSight probe = new LineOfSight(looker, target, clipType, ignoreSameFaction);
+            LineOfSight probe = new LineOfSight(looker, target, clipType, true);
             probe.GameWorld = this;
             probe.ScrollProvider = this;
             List<Creature> creatures = _actors.OfType<Creature>().Where(c => c != looker && c.Alive).ToList();

@@ -194,6 +194,8 @@ namespace Renrorio.GameModes
         /// </summary>
         public void NewGame()
         {
+            if (!IsInitialized)
+                Initialize();
             Statistics = new PlayStatistics();
             PlayStatisticsMode.Statistics = Statistics;
             Inventory = new Inventory();
@@ -303,11 +305,14 @@ namespace Renrorio.GameModes
             AddActor(_mainCharacter);
             foreach (Actor actor in WorldViewer.AllActorsInFloor(floor))
             {
-                // The placeholder floor art has no stairs or merchant of its own, so their icons show.
+                // The placeholder floor art has no stairs, merchant or gate of its own, so the exit
+                // and shop icons show and a closed gate is shaded darker than the floor.
                 if (actor is Exit)
                     ((Exit)actor).ShowIcon = true;
                 if (actor is Shop)
                     ((Shop)actor).ShowIcon = true;
+                if (actor is Gate)
+                    actor.DrawColor = Color.Gray;
                 AddActor(actor);
             }
             AddNewActors();

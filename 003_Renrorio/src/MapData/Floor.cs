@@ -267,8 +267,16 @@ namespace Renrorio.MapData
             writer.WriteEndElement();
         }
 
+        /// <summary>
+        /// Rows of sheet indices, or nothing for a layer with no tiles.
+        /// </summary>
         string LayerText(int[,] layer)
         {
+            bool empty = true;
+            foreach (int tile in layer)
+                empty &= tile < 0;
+            if (empty)
+                return string.Empty;
             StringBuilder text = new StringBuilder("\n");
             for (int y = 0; y < GridHeight; y++)
             {
