@@ -14,6 +14,12 @@ namespace Renrorio.Tests
         public void The_splash_screen_leads_to_the_title_menu_whose_cursor_moves_and_quits()
         {
             List<Control> scenes = new List<Control>();
+            GameHost.Invoke(() =>
+            {
+                // The game is shared by the tests; one that ran first has left the splash already.
+                if (SceneManager.CurrentScene != null && !(SceneManager.CurrentScene is SplashScreen))
+                    SceneManager.SetScene(Scenes.SplashScreen);
+            });
             Assert.True(GameHost.RunUntil(() =>
             {
                 if (!scenes.Contains(SceneManager.CurrentScene))
