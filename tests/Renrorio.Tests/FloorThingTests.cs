@@ -19,11 +19,6 @@ namespace Renrorio.Tests
             get { return ActionMode.Instance; }
         }
 
-        static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
         static void Walk(Keys key, int tiles)
         {
             GameHost.Hold(key);
@@ -46,7 +41,7 @@ namespace Renrorio.Tests
 
             Walk(Keys.Left, 1);
             Walk(Keys.Down, 2);
-            StoryDialog story = Field<StoryDialog>(Play, "_storyDialog");
+            StoryDialog story = GameHost.Field<StoryDialog>(Play, "_storyDialog");
             Assert.True(story.HasExclusiveFocus);
             Assert.Empty(Play.Actors.OfType<Gate>());
             GameHost.Frames(20);
@@ -58,20 +53,20 @@ namespace Renrorio.Tests
             }
             Assert.True(GameHost.RunUntil(() => Play.HasExclusiveFocus, 30));
             GameHost.Frames(10);
-            Assert.Equal("Press D1 to summon Shaedu.", Field<string>(Field<ToolTip>(Play, "_toolTip"), "_text"));
+            Assert.Equal("Press D1 to summon Shaedu.", GameHost.Field<string>(GameHost.Field<ToolTip>(Play, "_toolTip"), "_text"));
             Assert.True(GameHost.RunUntil(() => Play.Actors.OfType<Monster>().Any(), 200));
         }
 
         static string TextAnimatorText(StoryDialog story)
         {
-            return Field<Renrorio.Graphics.TextAnimator>(story, "_textAnimator").CurrentStoryTextString;
+            return GameHost.Field<Renrorio.Graphics.TextAnimator>(story, "_textAnimator").CurrentStoryTextString;
         }
 
         [Fact]
         public void A_group_s_script_runs_once()
         {
             GameHost.StartNewGame();
-            StoryDialog story = Field<StoryDialog>(Play, "_storyDialog");
+            StoryDialog story = GameHost.Field<StoryDialog>(Play, "_storyDialog");
             GameHost.Invoke(() => Play.ActivateGateGroup(GateGroups.Blue));
             Assert.True(story.HasFocus);
             GameHost.Invoke(() => story.Close());
@@ -96,7 +91,7 @@ namespace Renrorio.Tests
 
         static MerchantMenuMode Merchant
         {
-            get { return Field<MerchantMenuMode>(Play, "_merchantMenu"); }
+            get { return GameHost.Field<MerchantMenuMode>(Play, "_merchantMenu"); }
         }
 
         static void Choose(string text)
@@ -146,7 +141,7 @@ namespace Renrorio.Tests
 
             GameHost.Press(Keys.D1);
             Summon archer = Play.Actors.OfType<Summon>().Single();
-            Assert.Equal("Steel Arrows", Field<Weapon>(archer, "_equippedWeapon").Name);
+            Assert.Equal("Steel Arrows", GameHost.Field<Weapon>(archer, "_equippedWeapon").Name);
         }
 
         [Fact]

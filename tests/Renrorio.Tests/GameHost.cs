@@ -141,6 +141,20 @@ namespace Renrorio.Tests
         }
 
         /// <summary>
+        /// A private field of the object or of one of its base classes.
+        /// </summary>
+        public static T Field<T>(object owner, string name)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+                if (field != null)
+                    return (T)field.GetValue(owner);
+            }
+            throw new ArgumentException("No field " + name);
+        }
+
+        /// <summary>
         /// From the title: New Game, Normal; runs until the first floor plays.
         /// </summary>
         public static void StartNewGame()
