@@ -361,6 +361,7 @@ namespace Renrorio.GameModes
             }
             else
             {
+                // The run is over, so there is nothing left to continue; finishing it opens Hard.
                 File.Delete(AutosavePath);
                 User.UnlockableData.Unlock(Unlockables.HardMode);
                 SceneManager.SetScene(Scenes.PlayStatistics);
