@@ -30,6 +30,11 @@ namespace Renrorio
             get { return SoulcasterGame.PlayerOneController; }
         }
 
+        public SoulcasterGame HostGame
+        {
+            get { return SoulcasterGame.Instance; }
+        }
+
         public bool Enabled { get; set; }
 
         public bool Visible { get; set; }

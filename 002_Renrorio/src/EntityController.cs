@@ -180,6 +180,30 @@ namespace Renrorio
             }
         }
 
+        /// <summary>
+        /// Left or Right while that arrow key is held, whatever the move keys are.
+        /// </summary>
+        public Directions CursorDirectionX
+        {
+            get { return _keys.IsKeyDown(Keys.Left) ? Directions.Left : _keys.IsKeyDown(Keys.Right) ? Directions.Right : Directions.None; }
+        }
+
+        /// <summary>
+        /// Up or Down while that arrow key is held, whatever the move keys are.
+        /// </summary>
+        public Directions CursorDirectionY
+        {
+            get { return _keys.IsKeyDown(Keys.Up) ? Directions.Up : _keys.IsKeyDown(Keys.Down) ? Directions.Down : Directions.None; }
+        }
+
+        /// <summary>
+        /// F5 asks to play the floor being edited.
+        /// </summary>
+        public PlayerActions CheatDebugAction
+        {
+            get { return KeyPressed(Keys.F5) ? PlayerActions.DebugRestartLevel : PlayerActions.Nothing; }
+        }
+
         public Keys GetKeyMappedToAction(PlayerActions action)
         {
             Keys key;

@@ -216,6 +216,17 @@ namespace Renrorio
             // The game opens on the splash screen once everything is set up.
             if (SceneManager.CurrentScene == null)
                 SceneManager.SetScene(Scenes.SplashScreen);
+#if EDITOR
+            // "--editor [floor]" opens the level editor on the floor, by default the first.
+            string[] arguments = Environment.GetCommandLineArgs();
+            int editor = Array.IndexOf(arguments, "--editor");
+            if (editor >= 0 && SceneManager.GetScene(Scenes.Editor) == null)
+            {
+                SceneManager.SetSceneTableEntry(Scenes.Editor, new EditMode());
+                SceneManager.SetScene(Scenes.Editor);
+                EditMode.Instance.SetFloor(Floor.FromFile(editor + 1 < arguments.Length ? arguments[editor + 1] : FloorList.Floors[0]));
+            }
+#endif
             PlayerOneController.Update();
             SceneManager.Update();
             SoundPlayer.Update();

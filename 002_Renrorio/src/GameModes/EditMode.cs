@@ -258,8 +258,7 @@ namespace Renrorio.GameModes
         {
             // Clicks are ignored while the game window lacks focus, so clicks in the editor form
             // don't paint on the map.
-            System.Windows.Forms.Form f = (System.Windows.Forms.Form)System.Windows.Forms.Control.FromHandle(HostGame.Window.Handle);
-            if (f.Focused == false)
+            if (HostGame.IsActive == false)
             {
                 return;
             }

@@ -65,9 +65,21 @@ namespace Renrorio.MapData
         /// <summary>
         /// The tile repeated under the ground layer; TileIndex.Empty for none.
         /// </summary>
-        public TileIndex BaseLayerTile { get; set; }
-        public float BaseLayerAutoScrollSpeed { get; set; }
-        public bool BaseLayerScrollLock { get; set; }
+        public TileIndex BaseLayerTile { get; private set; }
+        public float BaseLayerAutoScrollSpeed { get; private set; }
+        public bool BaseLayerScrollLock { get; private set; }
+
+        public event EventHandler ThingsListChanged;
+        public event EventHandler BaseLayerChanged;
+
+        public void SetBaseLayer(TileIndex tile, float autoScrollSpeed, bool scrollLock)
+        {
+            BaseLayerTile = tile;
+            BaseLayerAutoScrollSpeed = autoScrollSpeed;
+            BaseLayerScrollLock = scrollLock;
+            if (BaseLayerChanged != null)
+                BaseLayerChanged(this, EventArgs.Empty);
+        }
 
         /// <summary>
         /// Changes whenever a tile of either layer changes.
@@ -111,11 +123,19 @@ namespace Renrorio.MapData
         public void AddThing(ThingDefinition thing)
         {
             _things.Add(thing);
+            OnThingsListChanged();
         }
 
-        public bool RemoveThing(ThingDefinition thing)
+        public void RemoveThing(ThingDefinition thing)
         {
-            return _things.Remove(thing);
+            _things.Remove(thing);
+            OnThingsListChanged();
+        }
+
+        void OnThingsListChanged()
+        {
+            if (ThingsListChanged != null)
+                ThingsListChanged(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -151,12 +171,9 @@ namespace Renrorio.MapData
             floor.TileSheetName = reader["TileSheet"];
             floor.Song = (Songs)Enum.Parse(typeof(Songs), reader["Song"], true);
             floor.PlayerStartPosition = MapGridPosition.FromString(reader["PlayerStart"]);
-            if (reader["BaseLayerTile"] != null)
-                floor.BaseLayerTile = TileIndex.FromString(reader["BaseLayerTile"]);
-            if (reader["BaseLayerAutoScrollSpeed"] != null)
-                floor.BaseLayerAutoScrollSpeed = float.Parse(reader["BaseLayerAutoScrollSpeed"], CultureInfo.InvariantCulture);
-            if (reader["BaseLayerScrollLock"] != null)
-                floor.BaseLayerScrollLock = bool.Parse(reader["BaseLayerScrollLock"]);
+            floor.SetBaseLayer(reader["BaseLayerTile"] != null ? TileIndex.FromString(reader["BaseLayerTile"]) : TileIndex.Empty,
+                reader["BaseLayerAutoScrollSpeed"] != null ? float.Parse(reader["BaseLayerAutoScrollSpeed"], CultureInfo.InvariantCulture) : 0f,
+                reader["BaseLayerScrollLock"] != null && bool.Parse(reader["BaseLayerScrollLock"]));
 
             if (reader.SeekToAndReadStartElement("Ground"))
                 floor.ReadLayer(floor._ground, reader.ReadContentAsString());
