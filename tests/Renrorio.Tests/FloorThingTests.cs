@@ -94,49 +94,39 @@ namespace Renrorio.Tests
             get { return GameHost.Field<MerchantMenuMode>(Play, "_merchantMenu"); }
         }
 
-        static void Choose(string text)
-        {
-            Menu menu = Merchant.CurrentMenu;
-            int index = menu.Items.FindIndex(i => i.Text.StartsWith(text));
-            Assert.True(index >= 0, text + " is not offered");
-            GameHost.Invoke(() => menu.CursorPosition = index);
-            GameHost.Press(Keys.Enter);
-            GameHost.Frames(2);
-        }
-
         [Fact]
         public void The_shop_sells_items_orbs_and_upgrades_refuses_the_poor_and_lets_you_leave()
         {
             EnterShop(5000);
-            Choose("Purchase Items");
-            Choose("Health Potion");
-            Choose("Health Potion");
+            GameHost.Choose(Merchant, "Purchase Items");
+            GameHost.Choose(Merchant, "Health Potion");
+            GameHost.Choose(Merchant, "Health Potion");
             Assert.Equal(1, Play.Inventory.PotionsTotal);
-            Choose("Scroll of Ruin");
-            Choose("Scroll of Ruin");
+            GameHost.Choose(Merchant, "Scroll of Ruin");
+            GameHost.Choose(Merchant, "Scroll of Ruin");
             Assert.Equal(1, Play.Inventory.ScrollsTotal);
-            Choose("Soul Orb");
-            Choose("Soul Orb");
+            GameHost.Choose(Merchant, "Soul Orb");
+            GameHost.Choose(Merchant, "Soul Orb");
             Assert.Equal(2, Play.Inventory.SoulsTotal);
             Assert.Equal(5000 - 150 - 300 - 3500, Play.Inventory.Gold);
 
-            Choose("Exit");
-            Choose("Upgrade Shaedu");
-            Choose("Steel Arrows");
-            Choose("Steel Arrows");
+            GameHost.Choose(Merchant, "Exit");
+            GameHost.Choose(Merchant, "Upgrade Shaedu");
+            GameHost.Choose(Merchant, "Steel Arrows");
+            GameHost.Choose(Merchant, "Steel Arrows");
             Assert.Equal(1, Play.Inventory.GetUpgradesFor(CreatureTypes.Archer)._weaponLevel);
 
             GameHost.Invoke(() => Play.Inventory.Gold = 100);
-            Choose("Exit");
-            Choose("Purchase Items");
-            Choose("Health Potion");
-            Choose("Health Potion");
+            GameHost.Choose(Merchant, "Exit");
+            GameHost.Choose(Merchant, "Purchase Items");
+            GameHost.Choose(Merchant, "Health Potion");
+            GameHost.Choose(Merchant, "Health Potion");
             Assert.Equal("Not enough cash!", Merchant.CurrentMenu.HeaderText);
             Assert.Equal(100, Play.Inventory.Gold);
             Assert.Equal(1, Play.Inventory.PotionsTotal);
 
-            Choose("Exit");
-            Choose("Exit");
+            GameHost.Choose(Merchant, "Exit");
+            GameHost.Choose(Merchant, "Exit");
             Assert.True(GameHost.RunUntil(() => Play.HasExclusiveFocus, 30));
 
             GameHost.Press(Keys.D1);

@@ -141,6 +141,19 @@ namespace Renrorio.Tests
         }
 
         /// <summary>
+        /// Moves the menu's cursor to the entry whose text starts so, chooses it with Enter and
+        /// lets its windows settle.
+        /// </summary>
+        public static void Choose(Renrorio.Menus.MenuMode menuMode, string text)
+        {
+            int index = menuMode.CurrentMenu.Items.FindIndex(i => i.Text.StartsWith(text));
+            Assert.True(index >= 0, text + " is not offered");
+            Invoke(() => menuMode.CurrentMenu.CursorPosition = index);
+            Press(Keys.Enter);
+            Frames(8);
+        }
+
+        /// <summary>
         /// A private field of the object or of one of its base classes.
         /// </summary>
         public static T Field<T>(object owner, string name)

@@ -24,15 +24,6 @@ namespace Renrorio.Tests
             GameHost.Frames(2);
         }
 
-        static void Choose(MenuMode menuMode, string text)
-        {
-            int index = menuMode.CurrentMenu.Items.FindIndex(i => i.Text.StartsWith(text));
-            Assert.True(index >= 0, text + " is not offered");
-            GameHost.Invoke(() => menuMode.CurrentMenu.CursorPosition = index);
-            GameHost.Press(Keys.Enter);
-            GameHost.Frames(8);
-        }
-
         [Fact]
         public void Finishing_the_last_floor_shows_the_run_unlocks_hard_with_the_best_time_and_hard_monsters_are_tougher()
         {
@@ -54,16 +45,16 @@ namespace Renrorio.Tests
             Assert.True(GameHost.RunUntil(() => SceneManager.CurrentScene is TitleMenu, 200));
 
             GameHost.GoToTitle();
-            Choose(SceneManager.TitleMenu, "New Game");
+            GameHost.Choose(SceneManager.TitleMenu, "New Game");
             NewGameMenu newGame = GameHost.Field<NewGameMenu>(SceneManager.TitleMenu, "_newGameMenu");
             Assert.Equal(new[] { "Normal", "Hard", "(Back)" }, newGame.CurrentMenu.Items.Select(i => i.Text).ToArray());
             BestTimeToolTip bestTime = GameHost.Field<BestTimeToolTip>(newGame, "_toolTip");
             Assert.True(bestTime.Visible);
             Assert.Equal("Best Time: " + best.ToTimeTrialString(), bestTime.Text);
 
-            Choose(newGame, "Hard");
+            GameHost.Choose(newGame, "Hard");
             if (GameHost.Field<ConfirmationMenu>(newGame, "_confirmationMenu").HasFocus)
-                Choose(GameHost.Field<ConfirmationMenu>(newGame, "_confirmationMenu"), "Yes");
+                GameHost.Choose(GameHost.Field<ConfirmationMenu>(newGame, "_confirmationMenu"), "Yes");
             Assert.True(GameHost.RunUntil(() => SceneManager.CurrentScene is ActionMode, 30));
             Assert.True(ActionMode.IsHardMode);
             GameHost.Invoke(() => Assert.Equal(25, new Monster(CreatureTypes.Rat).Health));
@@ -73,7 +64,7 @@ namespace Renrorio.Tests
         public void The_credits_scroll_with_their_song_and_return_to_the_title()
         {
             GameHost.GoToTitle();
-            Choose(SceneManager.TitleMenu, "Credits");
+            GameHost.Choose(SceneManager.TitleMenu, "Credits");
             Assert.IsType<SoulcasterOneCredits>(SceneManager.CurrentScene);
             object songPlayer = typeof(SoundPlayer).GetField("_customSongPlayer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
             Assert.Equal(Songs.CreditsTheme, ((Auxiliary.CustomSongPlayer)songPlayer).CurrentSong);
@@ -100,15 +91,15 @@ namespace Renrorio.Tests
             string saved = Password.FromInventory(Play.Inventory).ToString();
 
             GameHost.GoToTitle();
-            Choose(SceneManager.TitleMenu, "Continue");
+            GameHost.Choose(SceneManager.TitleMenu, "Continue");
             Assert.True(GameHost.RunUntil(() => SceneManager.CurrentScene is ActionMode, 30));
             Assert.Equal(FloorList.Floors[2], Play.CurrentFloor.Name);
             Assert.Equal(saved, Password.FromInventory(Play.Inventory).ToString());
 
             GameHost.GoToTitle();
-            Choose(SceneManager.TitleMenu, "New Game");
+            GameHost.Choose(SceneManager.TitleMenu, "New Game");
             NewGameMenu newGame = GameHost.Field<NewGameMenu>(SceneManager.TitleMenu, "_newGameMenu");
-            Choose(newGame, "Normal");
+            GameHost.Choose(newGame, "Normal");
             ConfirmationMenu confirm = GameHost.Field<ConfirmationMenu>(newGame, "_confirmationMenu");
             Assert.True(confirm.HasExclusiveFocus);
             Assert.Equal("Autosave found. Overwrite?", confirm.CurrentMenu.HeaderText);
@@ -119,7 +110,7 @@ namespace Renrorio.Tests
         public void The_challenge_rooms_play_in_order_without_a_stage_and_end_on_the_title()
         {
             GameHost.GoToTitle();
-            Choose(SceneManager.TitleMenu, "Challenge Rooms");
+            GameHost.Choose(SceneManager.TitleMenu, "Challenge Rooms");
             Assert.True(GameHost.RunUntil(() => SceneManager.CurrentScene is ActionMode, 30));
             Assert.True(Play.ChallengeRoomMode);
             Assert.Equal(0, Play.StageNumberOneBased);

@@ -27,15 +27,6 @@ namespace Renrorio.Tests
             GameHost.Frames(8);
         }
 
-        static void Choose(MenuMode menuMode, string text)
-        {
-            int index = menuMode.CurrentMenu.Items.FindIndex(i => i.Text.StartsWith(text));
-            Assert.True(index >= 0, text + " is not offered");
-            GameHost.Invoke(() => menuMode.CurrentMenu.CursorPosition = index);
-            GameHost.Press(Keys.Enter);
-            GameHost.Frames(8);
-        }
-
         [Fact]
         public void Escape_pauses_play_and_each_choice_of_the_pause_menu_does_what_it_says()
         {
@@ -50,7 +41,7 @@ namespace Renrorio.Tests
             Assert.Equal(Play.CurrentFloor.PlayerStartPosition, Play.MainCharacter.Glide.MapPosition);
             Assert.Equal("Stage 1 - Time: " + time, GameHost.Field<BestTimeToolTip>(Pause, "_toolTip").Text);
 
-            Choose(Pause, "Continue");
+            GameHost.Choose(Pause, "Continue");
             Assert.True(Play.HasExclusiveFocus);
             GameHost.Frames(5);
             Assert.NotEqual(time, Play.Statistics.TotalTimeString);
@@ -59,24 +50,24 @@ namespace Renrorio.Tests
             GameHost.Frames(20);
             GameHost.Hold();
             OpenPause();
-            Choose(Pause, "Restart Level");
+            GameHost.Choose(Pause, "Restart Level");
             Assert.True(Play.HasExclusiveFocus);
             Assert.Equal(Play.CurrentFloor.PlayerStartPosition, Play.MainCharacter.Glide.MapPosition);
 
             OpenPause();
-            Choose(Pause, "Settings");
+            GameHost.Choose(Pause, "Settings");
             Assert.True(GameHost.Field<SettingsMenu>(Pause, "_settingsMenu").HasExclusiveFocus);
             GameHost.Press(Keys.Escape);
             GameHost.Frames(8);
             Assert.True(Pause.HasExclusiveFocus);
 
-            Choose(Pause, "Quit to Title");
+            GameHost.Choose(Pause, "Quit to Title");
             ConfirmationMenu confirm = GameHost.Field<ConfirmationMenu>(Pause, "_confirmationMenu");
             Assert.Equal("Progress on this stage will be lost.", confirm.CurrentMenu.HeaderText);
-            Choose(confirm, "No");
+            GameHost.Choose(confirm, "No");
             Assert.True(Pause.HasExclusiveFocus);
-            Choose(Pause, "Quit to Title");
-            Choose(confirm, "Yes");
+            GameHost.Choose(Pause, "Quit to Title");
+            GameHost.Choose(confirm, "Yes");
             Assert.True(GameHost.RunUntil(() => SceneManager.CurrentScene is TitleMenu, 30));
         }
 
@@ -85,23 +76,23 @@ namespace Renrorio.Tests
         {
             GameHost.GoToTitle();
             SettingsMenu settings = GameHost.Field<SettingsMenu>(SceneManager.TitleMenu, "_settingsMenu");
-            Choose(SceneManager.TitleMenu, "Settings");
+            GameHost.Choose(SceneManager.TitleMenu, "Settings");
             int volume = User.Settings.SfxVolume;
             float loudness = SoundPlayer.GetSfxVolume();
             GameHost.Press(Keys.Left);
             Assert.Equal(volume - 1, User.Settings.SfxVolume);
             Assert.True(SoundPlayer.GetSfxVolume() < loudness);
 
-            Choose(settings, "Keyboard");
+            GameHost.Choose(settings, "Keyboard");
             KeyMapperMenu keys = GameHost.Field<KeyMapperMenu>(settings, "_keyMapperMenu");
-            Choose(keys, "Move Up");
+            GameHost.Choose(keys, "Move Up");
             GameHost.Frames(2);
             GameHost.Press(Keys.W);
             GameHost.Frames(8);
             Assert.Equal(Keys.W, SoulcasterGame.PlayerOneController.GetKeyMappedToAction(PlayerActions.MoveUp));
-            Choose(keys, "(OK)");
+            GameHost.Choose(keys, "(OK)");
 
-            Choose(settings, "Mouse");
+            GameHost.Choose(settings, "Mouse");
             MouseMapperMenu mouse = GameHost.Field<MouseMapperMenu>(settings, "_mouseMapperMenu");
             GameHost.Invoke(() => mouse.CurrentMenu.CursorPosition = 1);
             GameHost.Press(Keys.Left);
@@ -137,8 +128,8 @@ namespace Renrorio.Tests
         {
             GameHost.GoToTitle();
             SettingsMenu settings = GameHost.Field<SettingsMenu>(SceneManager.TitleMenu, "_settingsMenu");
-            Choose(SceneManager.TitleMenu, "Settings");
-            Choose(settings, "Mouse");
+            GameHost.Choose(SceneManager.TitleMenu, "Settings");
+            GameHost.Choose(settings, "Mouse");
             MouseMapperMenu mouse = GameHost.Field<MouseMapperMenu>(settings, "_mouseMapperMenu");
             PlayerActions[] seen = new PlayerActions[4];
             for (int i = 0; i < 4; i++)

@@ -11,7 +11,7 @@ namespace Renrorio.Tests
     public class StartTests
     {
         [Fact]
-        public void The_splash_screen_leads_to_the_title_menu_whose_cursor_moves_and_quits()
+        public void The_splash_screen_leads_to_the_title_menu_whose_cursor_moves_and_wraps()
         {
             List<Control> scenes = new List<Control>();
             GameHost.Invoke(() =>

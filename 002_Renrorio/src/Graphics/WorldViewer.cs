@@ -95,13 +95,17 @@ namespace Renrorio.Graphics
         /// </summary>
         public void BoundsCheckScroll()
         {
-            Vector2 position = new Vector2(Clamp(Scroll.PositionVector.X, _floor.GridWidth * 16, SoulcasterGame.ScreenWidthInTiles * 16),
-                Clamp(Scroll.PositionVector.Y, _floor.GridHeight * 16, SoulcasterGame.ScreenHeightInTiles * 16));
+            Vector2 position = OnFloor(Scroll.PositionVector);
             if (position != Scroll.PositionVector)
                 Scroll.WarpTo(position);
             else
-                Scroll.TargetPosition = new Vector2(Clamp(Scroll.TargetPosition.X, _floor.GridWidth * 16, SoulcasterGame.ScreenWidthInTiles * 16),
-                    Clamp(Scroll.TargetPosition.Y, _floor.GridHeight * 16, SoulcasterGame.ScreenHeightInTiles * 16));
+                Scroll.TargetPosition = OnFloor(Scroll.TargetPosition);
+        }
+
+        Vector2 OnFloor(Vector2 scroll)
+        {
+            return new Vector2(Clamp(scroll.X, _floor.GridWidth * 16, SoulcasterGame.ScreenWidthInTiles * 16),
+                Clamp(scroll.Y, _floor.GridHeight * 16, SoulcasterGame.ScreenHeightInTiles * 16));
         }
 
         static float Clamp(float scroll, int floorSize, int viewSize)
