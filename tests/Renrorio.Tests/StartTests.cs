@@ -65,7 +65,6 @@ namespace Renrorio.Tests
             ProcessStartInfo start = new ProcessStartInfo("dotnet", "Renrorio.dll");
             start.WorkingDirectory = BrokenGameFolder();
             start.RedirectStandardError = true;
-            start.RedirectStandardOutput = true;
             start.Environment["SDL_VIDEODRIVER"] = "offscreen";
             start.Environment["ALSOFT_DRIVERS"] = "null";
             start.Environment["ALSOFT_LOGLEVEL"] = "0";
@@ -73,12 +72,20 @@ namespace Renrorio.Tests
             start.Environment.Remove("DISPLAY");
             using (Process game = Process.Start(start))
             {
-                System.Threading.Tasks.Task<string> errors = game.StandardError.ReadToEndAsync();
+                System.Text.StringBuilder errors = new System.Text.StringBuilder();
+                game.ErrorDataReceived += (sender, e) => { lock (errors) errors.AppendLine(e.Data); };
+                game.BeginErrorReadLine();
+                System.Func<string> written = () => { lock (errors) return errors.ToString(); };
+                Stopwatch waited = Stopwatch.StartNew();
+                while (!written().Contains("MainFont") && !game.HasExited && waited.ElapsedMilliseconds < 60000)
+                    System.Threading.Thread.Sleep(100);
                 // The crash screen stays up until a key is pressed.
-                Assert.False(game.WaitForExit(8000), "the game ended instead of showing the crash screen");
-                game.Kill();
+                bool ended = game.WaitForExit(3000);
+                if (!ended)
+                    game.Kill();
                 game.WaitForExit();
-                Assert.Contains("MainFont", errors.Result);
+                Assert.False(ended, "the game ended instead of showing the crash screen");
+                Assert.Contains("MainFont", written());
             }
         }
     }
