@@ -147,7 +147,6 @@ namespace Renrorio.GameModes
         {
             LineOfSight probe = new LineOfSight(looker, target, clipType, true);
             probe.GameWorld = this;
-            probe.ScrollProvider = this;
             List<Creature> creatures = _actors.OfType<Creature>().Where(c => c != looker && c.Alive).ToList();
             while (!probe.IsExpired)
             {

@@ -483,10 +483,9 @@ namespace Renrorio.GameModes
                 while (queue.Count > 0)
                 {
                     MapGridPosition tile = queue.Dequeue();
-                    foreach (Directions step in new[] { Directions.Up, Directions.Down, Directions.Left, Directions.Right })
+                    foreach (Directions step in PathMap.Steps)
                     {
-                        Vector2 offset = Glide.DirectionVector(step);
-                        MapGridPosition next = new MapGridPosition(tile.X + (int)offset.X, tile.Y + (int)offset.Y);
+                        MapGridPosition next = PathMap.Move(tile, step);
                         if (area.Contains(next) || !_floor.Contains(next) || BlocksWalking(_floor.GetCollision(next)))
                             continue;
                         Gate gate = gates.Find(g => g.Glide.MapPosition == next && BlocksWalking(g.CollisionType));
@@ -573,14 +572,12 @@ namespace Renrorio.GameModes
 
         MapGridPosition? FreeTileBesideSummoner()
         {
-            List<Directions> steps = new List<Directions> { _mainCharacter.Facing, Directions.Up, Directions.Down, Directions.Left, Directions.Right };
-            foreach (Directions step in steps)
+            MapGridPosition here = _mainCharacter.Glide.MapPosition;
+            foreach (Directions step in new[] { _mainCharacter.Facing }.Concat(PathMap.Steps))
             {
-                Vector2 offset = Glide.DirectionVector(step);
-                MapGridPosition here = _mainCharacter.Glide.MapPosition;
-                MapGridPosition tile = new MapGridPosition(here.X + (int)offset.X, here.Y + (int)offset.Y);
+                MapGridPosition tile = PathMap.Move(here, step);
                 Rectangle area = TileArea(tile);
-                if (offset != Vector2.Zero && CanMoveIgnoreCreatures(area, ClipTypes.Walking) && !IsOccupied(area, null))
+                if (tile != here && CanMoveIgnoreCreatures(area, ClipTypes.Walking) && !IsOccupied(area, null))
                     return tile;
             }
             return null;

@@ -11,10 +11,12 @@ namespace Renrorio.Actors.Creatures
     /// </summary>
     public class PathMap
     {
-        static readonly Directions[] Steps = { Directions.Up, Directions.Down, Directions.Left, Directions.Right };
+        /// <summary>
+        /// The four steps a walker can take.
+        /// </summary>
+        internal static readonly Directions[] Steps = { Directions.Up, Directions.Down, Directions.Left, Directions.Right };
 
         readonly int[,] _distances;
-        readonly MapGridPosition _goal;
 
         /// <summary>
         /// Maps a floor of the given size in tiles towards the goal, walking only where the
@@ -22,7 +24,6 @@ namespace Renrorio.Actors.Creatures
         /// </summary>
         public PathMap(int width, int height, MapGridPosition goal, Func<MapGridPosition, bool> walkable)
         {
-            _goal = goal;
             _distances = new int[width, height];
             for (int x = 0; x < width; x++)
                 for (int y = 0; y < height; y++)
@@ -52,7 +53,10 @@ namespace Renrorio.Actors.Creatures
             return tile.X >= 0 && tile.Y >= 0 && tile.X < _distances.GetLength(0) && tile.Y < _distances.GetLength(1);
         }
 
-        static MapGridPosition Move(MapGridPosition tile, Directions step)
+        /// <summary>
+        /// The tile one step away.
+        /// </summary>
+        internal static MapGridPosition Move(MapGridPosition tile, Directions step)
         {
             Vector2 offset = Actors.Glide.DirectionVector(step);
             return new MapGridPosition(tile.X + (int)offset.X, tile.Y + (int)offset.Y);
