@@ -53,9 +53,11 @@ namespace Renrorio
         /// </summary>
         static SoulcasterGame()
         {
+#if NETCOREAPP
             IntPtr egl;
             if (Environment.GetEnvironmentVariable("SDL_VIDEODRIVER") == "offscreen")
                 NativeLibrary.TryLoad("libEGL.so.1", out egl);
+#endif
         }
 
         protected SoulcasterGame()
@@ -226,6 +228,9 @@ namespace Renrorio
                 SceneManager.SetScene(Scenes.Editor);
                 EditMode.Instance.SetFloor(Floor.FromFile(editor + 1 < arguments.Length ? arguments[editor + 1] : FloorList.Floors[0]));
             }
+            // Mono's Windows Forms keeps its own messages: the editor's Form paints and takes input only when they are pumped.
+            if (SceneManager.GetScene(Scenes.Editor) != null)
+                System.Windows.Forms.Application.DoEvents();
 #endif
             PlayerOneController.Update();
             SceneManager.Update();
