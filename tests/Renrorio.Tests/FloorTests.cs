@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml;
@@ -112,6 +113,31 @@ namespace Renrorio.Tests
                     Assert.Equal(name, floor.Name);
                     Assert.Equal(floor.GetThings().Count(), WorldViewer.AllActorsInFloor(floor).Count);
                 }
+            });
+        }
+
+        [Fact]
+        public void Every_floor_can_be_walked_from_its_start_to_its_exit_stepping_on_the_triggers_it_reaches()
+        {
+            GameHost.StartNewGame();
+            GameHost.Invoke(() =>
+            {
+                List<string> blocked = new List<string>();
+                foreach (string name in FloorList.Floors.Concat(FloorList.ChallengeRooms))
+                {
+                    Play.SetNextFloor(Floor.FromFile(name));
+                    Play.SetNextFloorNow();
+                    PathMap paths = Play.GetPathsToMe(Play.MainCharacter);
+                    Trigger trigger;
+                    while ((trigger = Play.Actors.OfType<Trigger>().FirstOrDefault(t => !t.IsExpired && paths.GetPath(t.Glide.MapPosition, Summoner) != null)) != null)
+                    {
+                        trigger.Activate(Play.MainCharacter);
+                        paths = Play.GetPathsToMe(Play.MainCharacter);
+                    }
+                    if (paths.GetPath(Play.Actors.OfType<Exit>().Single().Glide.MapPosition, Summoner) == null)
+                        blocked.Add(name);
+                }
+                Assert.Empty(blocked);
             });
         }
 
