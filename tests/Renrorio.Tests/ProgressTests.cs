@@ -61,14 +61,17 @@ namespace Renrorio.Tests
         }
 
         [Fact]
-        public void The_credits_scroll_with_their_song_and_return_to_the_title()
+        public void The_credits_scroll_with_their_song_and_return_to_the_title_on_every_visit()
         {
-            GameHost.GoToTitle();
-            GameHost.Choose(SceneManager.TitleMenu, "Credits");
-            Assert.IsType<SoulcasterOneCredits>(SceneManager.CurrentScene);
-            object songPlayer = typeof(SoundPlayer).GetField("_customSongPlayer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
-            Assert.Equal(Songs.CreditsTheme, ((Auxiliary.CustomSongPlayer)songPlayer).CurrentSong);
-            Assert.True(GameHost.RunUntil(() => SceneManager.CurrentScene is TitleMenu, 10000));
+            for (int visit = 0; visit < 2; visit++)
+            {
+                GameHost.GoToTitle();
+                GameHost.Choose(SceneManager.TitleMenu, "Credits");
+                Assert.IsType<SoulcasterOneCredits>(SceneManager.CurrentScene);
+                object songPlayer = typeof(SoundPlayer).GetField("_customSongPlayer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+                Assert.Equal(Songs.CreditsTheme, ((Auxiliary.CustomSongPlayer)songPlayer).CurrentSong);
+                Assert.True(GameHost.RunUntil(() => SceneManager.CurrentScene is TitleMenu, 10000));
+            }
         }
 
         [Fact]

@@ -24,8 +24,10 @@ namespace Renrorio.GameModes
 		{
 			base.Focus();
 
-			// The scroll resets on every Focus, so the credits restart from ScrollStart.
+			// The scroll and the fader reset on every Focus, so the credits restart from ScrollStart
+			// and the fader, left black by the last visit's fade-out, opens again.
 			_scroll = ScrollStart;
+			_fader.FadeIn(30);
 			MouseCursor.Instance.Hidden = true;
 		}
 
