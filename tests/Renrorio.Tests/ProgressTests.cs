@@ -75,12 +75,14 @@ namespace Renrorio.Tests
         }
 
         [Fact]
-        public void Continue_resumes_the_autosaved_floor_with_the_same_inventory_and_new_game_asks_first()
+        public void Continue_resumes_the_autosaved_floor_with_the_same_inventory_and_statistics_and_new_game_asks_first()
         {
             GameHost.StartNewGame();
             TakeExit();
             TakeExit();
             Assert.Equal(FloorList.Floors[2], Play.CurrentFloor.Name);
+            GameHost.Frames(60);
+            TimeSpan time = TimeSpan.Zero;
             GameHost.Invoke(() =>
             {
                 Play.Inventory.AddAvailableSummon(CreatureTypes.Bomber);
@@ -89,7 +91,9 @@ namespace Renrorio.Tests
                 Play.Inventory.AddPotion();
                 Play.Inventory.AddScroll();
                 Play.Inventory.IncreaseSoulsTotal();
+                Play.TrySummon(CreatureTypes.Bomber);
                 Play.RestartFloor();
+                time = Play.Statistics.TotalTime;
             });
             string saved = Password.FromInventory(Play.Inventory).ToString();
 
@@ -98,6 +102,8 @@ namespace Renrorio.Tests
             Assert.True(GameHost.RunUntil(() => SceneManager.CurrentScene is ActionMode, 30));
             Assert.Equal(FloorList.Floors[2], Play.CurrentFloor.Name);
             Assert.Equal(saved, Password.FromInventory(Play.Inventory).ToString());
+            Assert.InRange(Play.Statistics.TotalTime, time, time + TimeSpan.FromSeconds(1));
+            Assert.Equal(1, Play.Statistics.TotalSummonCountsFor(CreatureTypes.Bomber));
 
             GameHost.GoToTitle();
             GameHost.Choose(SceneManager.TitleMenu, "New Game");

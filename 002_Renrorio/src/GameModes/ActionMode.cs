@@ -239,7 +239,7 @@ namespace Renrorio.GameModes
         }
 
         /// <summary>
-        /// Resumes the autosaved run on its floor with its mode and inventory.
+        /// Resumes the autosaved run on its floor with its mode, inventory and statistics.
         /// </summary>
         public void ContinueFromAutosave()
         {
@@ -253,6 +253,8 @@ namespace Renrorio.GameModes
             NewGame();
             CurrentUnlockedMode = (Unlockables)Enum.Parse(typeof(Unlockables), save["Mode"]);
             Inventory = Inventory.FromPassword(Password.Parse(save["Password"]));
+            Statistics = PlayStatistics.Parse(save["Statistics"]);
+            PlayStatisticsMode.Statistics = Statistics;
             SetNextFloor(Floor.FromFile(save["Floor"]));
             SetNextFloorNow();
         }
@@ -264,7 +266,8 @@ namespace Renrorio.GameModes
             {
                 "Mode=" + CurrentUnlockedMode,
                 "Floor=" + _floor.Name,
-                "Password=" + Password.FromInventory(Inventory)
+                "Password=" + Password.FromInventory(Inventory),
+                "Statistics=" + Statistics
             });
         }
 

@@ -45,5 +45,27 @@ namespace Renrorio.GameModes
         {
             _summonCounts[creatureType] = TotalSummonCountsFor(creatureType) + 1;
         }
+
+        /// <summary>
+        /// The frames played, the deaths and the summons of the archer, the tank and the bomber,
+        /// as Parse reads them.
+        /// </summary>
+        public override string ToString()
+        {
+            return string.Join("-", _framesPlayed, TotalDeathCount, TotalSummonCountsFor(CreatureTypes.Archer),
+                TotalSummonCountsFor(CreatureTypes.Tank), TotalSummonCountsFor(CreatureTypes.Bomber));
+        }
+
+        public static PlayStatistics Parse(string text)
+        {
+            long[] values = Array.ConvertAll(text.Split('-'), long.Parse);
+            PlayStatistics statistics = new PlayStatistics();
+            statistics._framesPlayed = values[0];
+            statistics.TotalDeathCount = (int)values[1];
+            statistics._summonCounts[CreatureTypes.Archer] = (int)values[2];
+            statistics._summonCounts[CreatureTypes.Tank] = (int)values[3];
+            statistics._summonCounts[CreatureTypes.Bomber] = (int)values[4];
+            return statistics;
+        }
     }
 }
