@@ -20,22 +20,19 @@ static class MonoGameForMono
         string[] inputs = args.Skip(2).ToArray();
         Directory.CreateDirectory(output);
 
-        // Where Mono defines each public type, mscorlib first.
+        // Where Mono defines each public type (mscorlib first; its facades define none), and the public keys of Mono's assemblies
+        // by their tokens, so that each facade carries the key its references expect.
         Dictionary<string, AssemblyNameReference> owners = new Dictionary<string, AssemblyNameReference>();
-        foreach (string file in Directory.GetFiles(framework, "*.dll").OrderBy(file => Path.GetFileName(file) != "mscorlib.dll"))
+        Dictionary<string, byte[]> publicKeys = new Dictionary<string, byte[]>();
+        foreach (string file in Directory.GetFiles(framework, "*.dll").OrderBy(file => Path.GetFileName(file) != "mscorlib.dll")
+            .Concat(Directory.GetFiles(Path.Combine(framework, "Facades"), "*.dll")))
         {
             AssemblyDefinition assembly = AssemblyDefinition.ReadAssembly(file);
+            if (assembly.Name.HasPublicKey)
+                publicKeys[BitConverter.ToString(assembly.Name.PublicKeyToken)] = assembly.Name.PublicKey;
             foreach (TypeDefinition type in assembly.MainModule.Types.Where(type => type.IsPublic))
                 if (!owners.ContainsKey(type.FullName))
                     owners.Add(type.FullName, assembly.Name);
-        }
-        // The public keys of Mono's assemblies by their tokens, so that each facade carries the key its references expect.
-        Dictionary<string, byte[]> publicKeys = new Dictionary<string, byte[]>();
-        foreach (string file in Directory.GetFiles(framework, "*.dll").Concat(Directory.GetFiles(Path.Combine(framework, "Facades"), "*.dll")))
-        {
-            AssemblyNameDefinition name = AssemblyDefinition.ReadAssembly(file).Name;
-            if (name.HasPublicKey)
-                publicKeys[BitConverter.ToString(name.PublicKeyToken)] = name.PublicKey;
         }
 
         DefaultAssemblyResolver resolver = new DefaultAssemblyResolver();
@@ -62,9 +59,10 @@ static class MonoGameForMono
                 AssemblyNameReference owner;
                 if (owners.TryGetValue(type.FullName, out owner) && !facade.ExportedTypes.Any(exported => exported.FullName == type.FullName))
                 {
-                    if (!facade.AssemblyReferences.Any(known => known.FullName == owner.FullName))
-                        facade.AssemblyReferences.Add(owner);
-                    facade.ExportedTypes.Add(new ExportedType(type.Namespace, type.Name, facade, facade.AssemblyReferences.First(known => known.FullName == owner.FullName))
+                    AssemblyNameReference ownerReference = facade.AssemblyReferences.FirstOrDefault(known => known.FullName == owner.FullName);
+                    if (ownerReference == null)
+                        facade.AssemblyReferences.Add(ownerReference = owner);
+                    facade.ExportedTypes.Add(new ExportedType(type.Namespace, type.Name, facade, ownerReference)
                     {
                         Attributes = TypeAttributes.Forwarder
                     });
