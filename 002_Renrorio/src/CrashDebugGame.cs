@@ -33,7 +33,6 @@ namespace Renrorio
             _graphics.PreferredBackBufferWidth = 960;
             _graphics.PreferredBackBufferHeight = 720;
             Content.RootDirectory = "Content";
-            Window.Title = "Soulcaster - crash";
         }
 
         /// <summary>

@@ -68,7 +68,6 @@ namespace Renrorio
             _graphics.PreferredBackBufferHeight = 240 * WindowScale;
             _graphics.HardwareModeSwitch = false;
             Window.AllowUserResizing = true;
-            Window.Title = "Soulcaster";
         }
 
         #region Settings given by the game
