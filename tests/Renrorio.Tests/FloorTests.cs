@@ -117,7 +117,7 @@ namespace Renrorio.Tests
         }
 
         [Fact]
-        public void Every_floor_can_be_walked_from_its_start_to_its_exit_stepping_on_the_triggers_it_reaches()
+        public void Every_floor_can_be_walked_from_its_start_to_its_exit_pickups_and_shop_stepping_on_the_triggers_it_reaches()
         {
             GameHost.StartNewGame();
             GameHost.Invoke(() =>
@@ -134,10 +134,12 @@ namespace Renrorio.Tests
                         trigger.Activate(Play.MainCharacter);
                         paths = Play.GetPathsToMe(Play.MainCharacter);
                     }
-                    if (paths.GetPath(Play.Actors.OfType<Exit>().Single().Glide.MapPosition, Summoner) == null)
-                        blocked.Add(name);
+                    Play.Actors.OfType<Exit>().Single();
+                    foreach (Actor goal in Play.Actors.Where(a => a is Exit || a is PickupItem || a is Shop))
+                        if (paths.GetPath(goal.Glide.MapPosition, Summoner) == null)
+                            blocked.Add(name + " " + goal.GetType().Name + " " + goal.Glide.MapPosition);
                 }
-                Assert.Empty(blocked);
+                Assert.True(blocked.Count == 0, string.Join("; ", blocked));
             });
         }
 
