@@ -134,7 +134,7 @@ namespace Renrorio.Tests
                         trigger.Activate(Play.MainCharacter);
                         paths = Play.GetPathsToMe(Play.MainCharacter);
                     }
-                    Play.Actors.OfType<Exit>().Single();
+                    Assert.Single(Play.Actors.OfType<Exit>());
                     foreach (Actor goal in Play.Actors.Where(a => a is Exit || a is PickupItem || a is Shop))
                         if (paths.GetPath(goal.Glide.MapPosition, Summoner) == null)
                             blocked.Add(name + " " + goal.GetType().Name + " " + goal.Glide.MapPosition);
