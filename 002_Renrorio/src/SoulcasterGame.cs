@@ -12,7 +12,7 @@ using Renrorio.Menus;
 namespace Renrorio
 {
     /// <summary>
-    /// Base of a Soulcaster game. Initialize sets up the content, the controller, the user's
+    /// Base of the Renrorio game. Initialize sets up the content, the controller, the user's
     /// settings and unlocks, the action mode and the default scenes; LoadContent loads the
     /// engine's own assets through LoadAssets. The game is drawn on a screen of
     /// ScreenWidthInTiles by ScreenHeightInTiles 16-pixel tiles plus one HUD row, scaled into the
