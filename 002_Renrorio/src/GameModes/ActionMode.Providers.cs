@@ -86,7 +86,12 @@ namespace Renrorio.GameModes
 
         public PathMap GetPathsToMe(Creature creature)
         {
-            return new PathMap(_floor.GridWidth, _floor.GridHeight, creature.Glide.MapPosition,
+            return WalkingPathsTo(creature.Glide.MapPosition);
+        }
+
+        PathMap WalkingPathsTo(MapGridPosition goal)
+        {
+            return new PathMap(_floor.GridWidth, _floor.GridHeight, goal,
                 tile => CanMoveIgnoreCreatures(TileArea(tile), ClipTypes.Walking));
         }
 

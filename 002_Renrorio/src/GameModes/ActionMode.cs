@@ -624,9 +624,7 @@ namespace Renrorio.GameModes
             MapGridPosition target = MapGridPosition.FromPixelPosition(screen.X + ScrollPosition.X, screen.Y + ScrollPosition.Y);
             if (!_floor.Contains(target))
                 return;
-            PathMap paths = new PathMap(_floor.GridWidth, _floor.GridHeight, target,
-                tile => CanMoveIgnoreCreatures(TileArea(tile), ClipTypes.Walking));
-            Actors.Creatures.Path path = paths.GetPath(_mainCharacter.Glide.MapPosition, target);
+            Actors.Creatures.Path path = WalkingPathsTo(target).GetPath(_mainCharacter.Glide.MapPosition, target);
             if (path == null)
                 return;
             _mainCharacter.ClickPath = path;
