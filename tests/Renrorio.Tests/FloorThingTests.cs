@@ -155,6 +155,7 @@ namespace Renrorio.Tests
                 Assert.DoesNotContain(offered, t => t.StartsWith("Demons's Ale"));
                 Assert.Equal(2, offered.Count(t => t.StartsWith("Boost Attack Speed")) + offered.Count(t => t.StartsWith("Boost Range")));
                 Assert.Contains(offered, t => t.StartsWith("Boost Attack Speed") && t.Contains("1000"));
+                Assert.Equal("Health Potion, 150G", new HealthPotion().ToString());
             });
         }
     }

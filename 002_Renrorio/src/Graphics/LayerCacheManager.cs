@@ -193,6 +193,7 @@ namespace Renrorio.Graphics
             viewport.Y = OldViewport.Y;
             viewport.Width = OldViewport.Width;
             viewport.Height = OldViewport.Height;
+            GraphicsDevice.Viewport = viewport;
 
             // Start the sprite batch
             SoulcasterGame.BeginSpriteBatch(SpriteBatch);

@@ -48,7 +48,7 @@ namespace Renrorio.Items
             Cost = cost;
             _sprite = tile;
         }
-        protected Item(CreatureStats stats, string name, int cost, string salesPitch) : this(name, cost)
+        protected Item(CreatureStats stats, string name, int cost, string salesPitch) : this(stats, name, cost)
         {
             SalesPitch = salesPitch;
         }
@@ -60,7 +60,7 @@ namespace Renrorio.Items
 
         public override string ToString()
         {
-            return TargetStats.Name + "'s " + Name + ", " + Cost + "G";
+            return (TargetStats == null ? "" : TargetStats.Name + "'s ") + Name + ", " + Cost + "G";
         }
 
         /// <summary>

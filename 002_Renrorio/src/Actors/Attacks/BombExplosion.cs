@@ -63,7 +63,7 @@ namespace Renrorio.Actors.Attacks
 
                 // Past the last timed stage there is no array entry to read, so the timer is set
                 // to zero.
-                stageTimer = IsExpired ? 0 : StageTimes[(int)stage];
+                stageTimer = stage == AttackStages.Expired ? 0 : StageTimes[(int)stage];
             }
 
             base.Update();

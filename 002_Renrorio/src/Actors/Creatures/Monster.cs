@@ -97,7 +97,6 @@ namespace Renrorio.Actors.Creatures
 			// Status is reset every move so the debug color shows only this move's decision.
 			this.pathingStatus = PathingStatuses.NobodyFound;
 			bool flag = false;
-			this.stunCounter = 0;
 			// These creatures shoot anything within 40 pixels instead of moving, and face along
 			// the projectile's fire direction.
 			if (this._stats.OnlyMovesWhenPlayerMoves)
@@ -161,6 +160,9 @@ namespace Renrorio.Actors.Creatures
 					else
 						this._availableDirectionsToMove[index] = false;
 				}
+				// Any open direction ends a run of boxed-in moves.
+				if (num > 0)
+					this.stunCounter = 0;
 				// Blocked on every side. The stun length is stunCounter times 30 frames, with the
 				// counter capped at 3.
 				if (num == 0)
@@ -338,7 +340,7 @@ namespace Renrorio.Actors.Creatures
 			{
 				if (creature.PathsToMe != null)
 				{
-					Path path = creature.PathsToMe.GetPath(sender.Glide.MapPosition, GameWorld.MainCharacter.Glide.MapPosition);
+					Path path = creature.PathsToMe.GetPath(sender.Glide.MapPosition, creature.Glide.MapPosition);
 					if (path == null)
 						this.pathingStatus = PathingStatuses.NobodyFound;
 					else
