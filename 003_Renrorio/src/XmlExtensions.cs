@@ -6,7 +6,7 @@ namespace Renrorio
 	{
 		/// <summary>
 		/// Leaving an end element takes one read; otherwise skips to the next element or end
-		/// element and reads past it.
+		/// element and reads past it, or stops at the end of input.
 		/// </summary>
 		public static void SeekToNext(this XmlReader reader)
 		{
@@ -16,7 +16,8 @@ namespace Renrorio
 				return;
 			}
 			while (reader.NodeType != XmlNodeType.Element && reader.NodeType != XmlNodeType.EndElement)
-				reader.Read();
+				if (!reader.Read())
+					return;
 			reader.Read();
 		}
 

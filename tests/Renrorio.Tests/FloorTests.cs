@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using System.Xml;
 using Microsoft.Xna.Framework.Input;
 using Renrorio.Actors;
@@ -92,6 +94,20 @@ namespace Renrorio.Tests
             Assert.Equal(floor.GetThings().Count(), read.GetThings().Count());
             Assert.Equal(CollisionTypes.Wall, read.GetCollision(new MapGridPosition(0, 0)));
             Assert.Contains("scroll of ruin", read.GetScript(GateGroups.Orange).StorySequence.Text);
+
+            // A thing with no tile and a story with an empty text element come back as they were,
+            // and the scripts after that story are still read.
+            floor.AddThing(new DecorationDefinition { TileIndex = TileIndex.Empty });
+            written = Regex.Replace(Write(floor), "<StoryText>[^<]*</StoryText>", "<StoryText />");
+            read = Floor.FromXml(XmlReader.Create(new StringReader(written)));
+            Assert.Equal(TileIndex.Empty, read.GetThings().Last().TileIndex);
+            Assert.Equal(Portraits.Bomber, read.GetScript(GateGroups.Orange).StorySequence.Portrait);
+
+            // Skipping on from the whitespace after the last element ends with the input.
+            XmlReader trailing = XmlReader.Create(new StringReader("<Floor/>\n"));
+            trailing.Read();
+            trailing.Read();
+            Assert.True(Task.Run(() => trailing.SeekToNext()).Wait(5000));
         }
 
         static string Write(Floor floor)

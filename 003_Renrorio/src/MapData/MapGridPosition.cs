@@ -59,8 +59,8 @@ namespace Renrorio.MapData
 		/// </summary>
 		public static MapGridPosition FromString(string input)
 		{
-			// This parses the same way as TileIndex.FromString. It takes at most 8 digits per
-			// coordinate, skips non-digits and ignores text after a second comma.
+			// This parses like TileIndex.FromString, but without minus signs. It takes at most 8
+			// digits per coordinate, skips non-digits and ignores text after a second comma.
 			char[] tempX = new char[8];
 			char[] tempY = new char[8];
 

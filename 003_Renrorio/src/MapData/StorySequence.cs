@@ -50,7 +50,11 @@ namespace Renrorio.MapData
 				reader.ReadEndElement();
 			}
 			else
+			{
 				reader.ReadStartElement();
+				reader.MoveToContent();
+				reader.ReadEndElement();
+			}
 
 			return ss;
 		}

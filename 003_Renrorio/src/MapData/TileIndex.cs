@@ -145,9 +145,9 @@ namespace Renrorio.MapData
 					j = 0;
 				}
 
-				// Only '0' to '9' are kept. Spaces, brackets and other characters are skipped, and
-				// so are digits after a second comma.
-				if (c >= '0' && c <= '9')
+				// Only '0' to '9' and minus signs are kept. Spaces, brackets and other characters are
+				// skipped, and so are digits after a second comma.
+				if ((c >= '0' && c <= '9') || c == '-')
 				{
 					if (i == 0)
 					{
