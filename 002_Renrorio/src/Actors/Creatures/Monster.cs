@@ -300,7 +300,7 @@ namespace Renrorio.Actors.Creatures
 
 		/// <summary>
 		/// No drops in challenge rooms. Otherwise a drop happens only when RandomNumber(0, 11)
-		/// returns zero. A second roll of 0-99 then picks: below 10 a scroll, below 20 a potion,
+		/// returns zero. A second roll of 0-100 then picks: below 10 a scroll, below 20 a potion,
 		/// below 30 50 gold, below 50 100 gold, else 25 gold. In hard mode, rolls below 20 give 50
 		/// gold.
 		/// </summary>
