@@ -10,10 +10,10 @@ namespace Renrorio.Actors.Attacks
 {
 	internal class FlyingSickle : Attack
 	{
-		public FlyingSickle(Creature attacker, int damage, Vector2 spawnPoint, Single speed, Vector2 targetPoint, Sprite tile, Boolean puff)
+		public FlyingSickle(Creature attacker, int damage, Vector2 spawnPoint, float speed, Vector2 targetPoint, Sprite tile, bool puff)
 			: base(attacker, damage, spawnPoint, tile)
 		{
-			this.Sprite = TileFactory.CreateMiscTile(new Renrorio.MapData.TileIndex(0, 0), 4, 0.25f);
+			this.Sprite = TileFactory.CreateMiscTile(new TileIndex(0, 0), 4, 0.25f);
 			this.clipType = ClipTypes.Flying;
 
 			this.Glide.SetVectors(spawnPoint, targetPoint, speed);
@@ -60,9 +60,9 @@ namespace Renrorio.Actors.Attacks
 		{
 			// The explosion spawns at the grid cell corner, 16 px per cell, not at the exact pixel
 			// position.
-			MapGridPosition conversion = this.Glide.MapPosition;
+			MapGridPosition mapPosition = this.Glide.MapPosition;
 
-			return new ZombieExplosion(this, this.Attacker, this.Damage, false, new int[] { 1, 60, 40 }, new Vector2(conversion.X * 16, conversion.Y * 16), tile);
+			return new ZombieExplosion(this, this.Attacker, this.Damage, false, new int[] { 1, 60, 40 }, new Vector2(mapPosition.X * 16, mapPosition.Y * 16), tile);
 		}
 
 		public override void Update()
