@@ -8,7 +8,7 @@ namespace Renrorio.Graphics
         /// <summary>
         /// Only TotalActors draws anything; any other mode leaves the overlay empty.
         /// </summary>
-        public static DebugHudeModes Mode = DebugHudeModes.TotalActors;
+        public static DebugHudModes Mode = DebugHudModes.TotalActors;
         private static readonly Color TextColor = Color.Red;
         private static readonly Vector2 textScreenPosition = new Vector2(22, 22);
 
@@ -37,7 +37,7 @@ namespace Renrorio.Graphics
         {
             switch (Mode)
             {
-                case DebugHudeModes.TotalActors:
+                case DebugHudModes.TotalActors:
                     spriteBatch.DrawString(Font, text, textScreenPosition, TextColor);
                     break;
             }

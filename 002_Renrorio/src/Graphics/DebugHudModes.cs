@@ -2,7 +2,7 @@ namespace Renrorio.Graphics {
     /// <summary>
     /// Each value selects one kind of debug overlay.
     /// </summary>
-    public enum DebugHudeModes {
+    public enum DebugHudModes {
         TotalActors,
         GatesAndTriggersVisible
     }
