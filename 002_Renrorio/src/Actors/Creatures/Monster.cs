@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Renrorio.Actors.Attacks;
 using Renrorio.Items;
@@ -38,8 +40,8 @@ namespace Renrorio.Actors.Creatures
 		/// </summary>
 		public Monster(CreatureTypes creatureType) : base(SpiritWorld.GetStatsFor(creatureType))
 		{
-			if (Renrorio.GameModes.ActionMode.IsHardMode)
-				this.Health = (int) ((double) this.Health * 1.5);
+			if (ActionMode.IsHardMode)
+				this.Health = (int) (this.Health * 1.5);
 			this._collisionColor = Color.Pink;
 		}
 
@@ -96,13 +98,13 @@ namespace Renrorio.Actors.Creatures
 			}
 			// Status is reset every move so the debug color shows only this move's decision.
 			this.pathingStatus = PathingStatuses.NobodyFound;
-			bool flag = false;
+			bool moved = false;
 			// These creatures shoot anything within 40 pixels instead of moving, and face along
 			// the projectile's fire direction.
 			if (this._stats.OnlyMovesWhenPlayerMoves)
 			{
 				this._attackRangeInPixels = 40f;
-				this._targetCreature = TargetFoeProvider.GetNearestFoe((Creature) this, this._attackRangeInPixels, true, false);
+				this._targetCreature = TargetFoeProvider.GetNearestFoe(this, this._attackRangeInPixels, true, false);
 				if (this._targetCreature != null)
 				{
 					ProjectileAttack projectileAttack = this.StartAttack() as ProjectileAttack;
@@ -111,30 +113,30 @@ namespace Renrorio.Actors.Creatures
 					return;
 				}
 			}
-			Directions directions;
-			Creature creature;
+			Directions foeDirection;
+			Creature foe;
 			if (this._stats.OnlyTargetsPlayer)
 			{
-				directions = Actor.GetDirectionIfAdjacent((Actor) GameWorld.MainCharacter, (Actor) this);
-				creature = directions == Directions.None ? (Creature) null : GameWorld.MainCharacter;
+				foeDirection = Actor.GetDirectionIfAdjacent(GameWorld.MainCharacter, this);
+				foe = foeDirection == Directions.None ? null : GameWorld.MainCharacter;
 			}
 			else
-				creature = (Creature) TargetFoeProvider.GetAdjacentFoe((Creature) this, out directions);
-			if (creature != null)
+				foe = TargetFoeProvider.GetAdjacentFoe(this, out foeDirection);
+			if (foe != null)
 			{
-				this._targetCreature = creature;
+				this._targetCreature = foe;
 				// Ranged creatures other than Wraith look up the adjacent direction with the
 				// arguments swapped and step that way when it is open, instead of attacking.
 				if (this._stats.RangedAttack && this.CreatureType != CreatureTypes.Wraith)
 				{
-					Directions directionIfAdjacent = Actor.GetDirectionIfAdjacent((Actor) this, (Actor) this._targetCreature);
+					Directions directionIfAdjacent = Actor.GetDirectionIfAdjacent(this, this._targetCreature);
 					if (directionIfAdjacent != Directions.None && this.CanMove(directionIfAdjacent))
 					{
 						this.TryMove(directionIfAdjacent);
 						return;
 					}
 				}
-				this.Facing = directions;
+				this.Facing = foeDirection;
 				// A bleeding monster still turns toward its foe but does not start an attack.
 				if (!this._bleeding)
 					this.StartAttack();
@@ -145,36 +147,34 @@ namespace Renrorio.Actors.Creatures
 				// only move while the player moves.
 				if (this._stats.OnlyMovesWhenPlayerMoves && GameWorld.MainCharacter.Glide.ReachedTarget)
 					return;
-				int num = 0;
-				Directions directions1 = Directions.None;
-				// Records which of the four directions are open. directions1 ends as the last open
-				// one, which is the only one when num is 1.
+				int openDirections = 0;
+				Directions lastOpenDirection = Directions.None;
+				// Records which of the four directions are open. lastOpenDirection ends as the last
+				// open one, which is the only one when openDirections is 1.
 				for (int index = 0; index < 4; ++index)
 				{
 					if (this.CanMove((Directions) index))
 					{
 						this._availableDirectionsToMove[index] = true;
-						++num;
-						directions1 = (Directions) index;
+						++openDirections;
+						lastOpenDirection = (Directions) index;
 					}
 					else
 						this._availableDirectionsToMove[index] = false;
 				}
 				// Any open direction ends a run of boxed-in moves.
-				if (num > 0)
+				if (openDirections > 0)
 					this.stunCounter = 0;
 				// Blocked on every side. The stun length is stunCounter times 30 frames, with the
 				// counter capped at 3.
-				if (num == 0)
+				if (openDirections == 0)
 				{
 					this.pathingStatus = PathingStatuses.Crowded;
-					int stun = this.stunCounter + 1;
-					this.stunCounter = stun;
-					if (stun > 3)
+					if (++this.stunCounter > 3)
 						this.stunCounter = 3;
 					this.Stun(this.stunCounter * 30);
 				}
-				else if (num == 1)
+				else if (openDirections == 1)
 				{
 					// With a single exit, heroes and creatures holding a path wait 10 frames half
 					// the time instead of taking it.
@@ -186,47 +186,42 @@ namespace Renrorio.Actors.Creatures
 						this.Stun(10);
 					}
 					else
-						this.TryMove(directions1);
+						this.TryMove(lastOpenDirection);
 				}
 				else
 				{
 					// The direct-walk search runs only when this countdown reaches zero, and on
 					// every move for Wraiths. A failed search waits 4 moves before trying again.
-					int num1 = this._directlyWalkableTimer - 1;
-					this._directlyWalkableTimer = num1;
-					if (num1 <= 0 || this.CreatureType == CreatureTypes.Wraith)
+					if (--this._directlyWalkableTimer <= 0 || this.CreatureType == CreatureTypes.Wraith)
 					{
-						this._targetCreature = (Creature) null;
+						this._targetCreature = null;
 						if (this._stats.OnlyTargetsPlayer)
 						{
-							if (TargetFoeProvider.LineOfSightToCreature((Creature) this, (Creature) GameWorld.MainCharacter, this.clipType))
-								creature = (Creature) GameWorld.MainCharacter;
+							if (TargetFoeProvider.LineOfSightToCreature(this, GameWorld.MainCharacter, this.clipType))
+								foe = GameWorld.MainCharacter;
 						}
 						else
-							creature = (Creature) this.FindTargetCreatureDirectlyWalkable(260f);
-						if (creature != null)
+							foe = this.FindTargetCreatureDirectlyWalkable(260f);
+						if (foe != null)
 						{
-							this._targetCreature = creature;
+							this._targetCreature = foe;
 							this.pathingStatus = PathingStatuses.DirectlyWalkable;
 							// Dropping the path lets the next line walk straight at the direct
 							// target.
-							this.PathChosen = (Path) null;
+							this.PathChosen = null;
 						}
 						else
 							this._directlyWalkableTimer = 4;
 					}
 					if (this.PathChosen == null && this._targetCreature != null && this.MoveToTargetCreatureGauntletStyle())
 						return;
-					bool flag1;
-					Directions directions2;
 					if (this._stats.usesPathing)
 					{
 						this.FindPathToNearestFoe();
 					}
 					else
 					{
-						flag1 = this.TryMoveRandomAvailableDirection();
-						if (!flag1)
+						if (!this.TryMoveRandomAvailableDirection())
 						{
 							this.Stun(SoulcasterGame.RandomNumber(30, 60));
 							this.pathingStatus = PathingStatuses.CannotMove;
@@ -236,31 +231,31 @@ namespace Renrorio.Actors.Creatures
 					if (this.PathChosen != null)
 					{
 						this.pathingStatus = PathingStatuses.LongPathing;
-						directions2 = this.PathChosen.GetNextDirection();
+						Directions nextDirection = this.PathChosen.GetNextDirection();
 						// None means the path is used up. Clearing it lets the next search pick a
 						// new one.
-						if (directions2 == Directions.None)
+						if (nextDirection == Directions.None)
 						{
-							this.PathChosen = (Path) null;
+							this.PathChosen = null;
 						}
 						else
 						{
-							flag = this.TryMove(directions2);
+							moved = this.TryMove(nextDirection);
 						}
 					}
 					else
 						this.pathingStatus = PathingStatuses.Uncrowding;
-					if (flag)
+					if (moved)
 						return;
 					// Fallback: head straight for the main character; if that fails, try a random
 					// open direction half the time, otherwise stun.
-					this._targetCreature = (Creature) GameWorld.MainCharacter;
-					bool flag3 = this.MoveToTargetCreatureGauntletStyle();
-					if (!flag3 && SoulcasterGame.RandomCoinToss())
+					this._targetCreature = GameWorld.MainCharacter;
+					moved = this.MoveToTargetCreatureGauntletStyle();
+					if (!moved && SoulcasterGame.RandomCoinToss())
 					{
-						flag3 = this.TryMoveRandomAvailableDirection();
+						moved = this.TryMoveRandomAvailableDirection();
 					}
-					if (flag3)
+					if (moved)
 						return;
 					this.Stun(SoulcasterGame.RandomNumber(30, 60));
 					this.pathingStatus = PathingStatuses.CannotMove;
@@ -274,11 +269,11 @@ namespace Renrorio.Actors.Creatures
 		/// </summary>
 		private bool TryMoveRandomAvailableDirection()
 		{
-			int num = SoulcasterGame.RandomNumber(0, 3);
+			int offset = SoulcasterGame.RandomNumber(0, 3);
 			for (int index = 0; index < 4; ++index)
 			{
-				if (this._availableDirectionsToMove[(index + num) % 4])
-					return this.TryMove((Directions) ((index + num) % 4));
+				if (this._availableDirectionsToMove[(index + offset) % 4])
+					return this.TryMove((Directions) ((index + offset) % 4));
 			}
 			return false;
 		}
@@ -293,7 +288,7 @@ namespace Renrorio.Actors.Creatures
 				// stand there; otherwise it is discarded.
 				pickupItem.Glide.WarpTo(this.Glide.PositionVector);
 				if (this.CollisionProvider.CanMoveIgnoreCreatures(pickupItem.CollisionArea, ClipTypes.Walking))
-					GameWorld.AddActor((Actor) pickupItem);
+					GameWorld.AddActor(pickupItem);
 			}
 			base.Kill(deathblow);
 		}
@@ -306,28 +301,28 @@ namespace Renrorio.Actors.Creatures
 		/// </summary>
 		private PickupItem RandomDropItem()
 		{
-			if (Renrorio.GameModes.SceneManager.ActionMode.ChallengeRoomMode)
-				return (PickupItem) null;
+			if (SceneManager.ActionMode.ChallengeRoomMode)
+				return null;
 			if (SoulcasterGame.RandomNumber(0, 11) != 0)
-				return (PickupItem) null;
-			int num = SoulcasterGame.RandomNumber(0, 100);
-			if (num < 10 && !Renrorio.GameModes.ActionMode.IsHardMode)
-				return new PickupItem((Item) new WizardScroll());
-			if (num < 20 && !Renrorio.GameModes.ActionMode.IsHardMode)
-				return new PickupItem((Item) new HealthPotion());
-			if (num < 30)
-				return new PickupItem((Item) new BagOfGold(50));
-			if (num < 50)
-				return new PickupItem((Item) new BagOfGold(100));
-			return new PickupItem((Item) new BagOfGold(25));
+				return null;
+			int roll = SoulcasterGame.RandomNumber(0, 100);
+			if (roll < 10 && !ActionMode.IsHardMode)
+				return new PickupItem(new WizardScroll());
+			if (roll < 20 && !ActionMode.IsHardMode)
+				return new PickupItem(new HealthPotion());
+			if (roll < 30)
+				return new PickupItem(new BagOfGold(50));
+			if (roll < 50)
+				return new PickupItem(new BagOfGold(100));
+			return new PickupItem(new BagOfGold(25));
 		}
 
-		private System.Collections.Generic.List<Path> _pathsAvailable = new System.Collections.Generic.List<Path>();
+		private List<Path> _pathsAvailable = new List<Path>();
 		/// <summary>
 		/// Always returns the same list instance, refilled on each call, so the result must not be
 		/// held across calls.
 		/// </summary>
-		private System.Collections.Generic.List<Path> GetPathsAvailable(Creature sender)
+		private List<Path> GetPathsAvailable(Creature sender)
 		{
 			this._pathsAvailable.Clear();
 			if (this._stats.OnlyTargetsPlayer)
@@ -336,7 +331,7 @@ namespace Renrorio.Actors.Creatures
 					this._pathsAvailable.Add(GameWorld.MainCharacter.PathsToMe.GetPath(sender.Glide.MapPosition, GameWorld.MainCharacter.Glide.MapPosition));
 				return this._pathsAvailable;
 			}
-			foreach (Creature creature in TargetFoeProvider.GetAllFoesOf((Creature) this))
+			foreach (Creature creature in TargetFoeProvider.GetAllFoesOf(this))
 			{
 				if (creature.PathsToMe != null)
 				{
@@ -360,31 +355,29 @@ namespace Renrorio.Actors.Creatures
 				this.pathingStatus = PathingStatuses.LongPathing;
 			if (this.PathChosen != null && !this.PathChosen.Complete)
 			{
-				int num = this.repathExpirationTimer - 1;
-				this.repathExpirationTimer = num;
-				if (num > 0)
+				if (--this.repathExpirationTimer > 0)
 					return;
 			}
 			this.repathExpirationTimer = 2;
-			this.GetPathsAvailable((Creature) this);
+			this.GetPathsAvailable(this);
 			// With no paths found, an unfinished path is kept; a completed one is dropped along
 			// with the target.
 			if (this._pathsAvailable.Count == 0)
 			{
 				if (this.PathChosen == null || !this.PathChosen.Complete)
 					return;
-				this.PathChosen = (Path) null;
-				this._targetCreature = (Creature) null;
+				this.PathChosen = null;
+				this._targetCreature = null;
 			}
 			else
 			{
 				// Picks the shortest path; paths of length 100000 or more are never chosen.
-				int num = 100000;
+				int shortestLength = 100000;
 				foreach (Path path in this._pathsAvailable)
 				{
-					if (path != null && path.Length < num)
+					if (path != null && path.Length < shortestLength)
 					{
-						num = path.Length;
+						shortestLength = path.Length;
 						this.PathChosen = path;
 					}
 				}
@@ -396,7 +389,7 @@ namespace Renrorio.Actors.Creatures
 			// Direct-walk targeting is active only under the debug gauntlet setting; otherwise
 			// there is never a target.
 			if (DebugSettings.UseGauntletStyleMovement)
-				return TargetFoeProvider.GetNearestFoeWalkable((Creature) this, range);
+				return TargetFoeProvider.GetNearestFoeWalkable(this, range);
 			else
 				return null;
 		}
@@ -410,40 +403,40 @@ namespace Renrorio.Actors.Creatures
 		{
 			if (this._targetCreature == null)
 				return false;
-			MapGridPosition mapGridPosition = MapGridPosition.FromPixelPosition(this._targetCreature.Glide.X, this._targetCreature.Glide.Y);
-			Directions directions1 = Directions.None;
-			int num1 = System.Math.Abs(mapGridPosition.X - this.Glide.MapPosition.X);
-			int num2 = System.Math.Abs(mapGridPosition.Y - this.Glide.MapPosition.Y);
-			bool flag1 = false;
-			bool flag2 = false;
-			if (mapGridPosition.X < this.Glide.MapPosition.X)
-				directions1 = Directions.Left;
-			else if (mapGridPosition.X > this.Glide.MapPosition.X)
-				directions1 = Directions.Right;
-			if (directions1 != Directions.None)
-				flag1 = this._availableDirectionsToMove[(int) directions1];
-			Directions directions3 = Directions.None;
-			if (mapGridPosition.Y < this.Glide.MapPosition.Y)
-				directions3 = Directions.Up;
-			else if (mapGridPosition.Y > this.Glide.MapPosition.Y)
-				directions3 = Directions.Down;
-			if (directions3 != Directions.None)
-				flag2 = this._availableDirectionsToMove[(int) directions3];
-			bool flag3 = false;
-			if (num1 > num2)
+			MapGridPosition targetPosition = MapGridPosition.FromPixelPosition(this._targetCreature.Glide.X, this._targetCreature.Glide.Y);
+			Directions horizontal = Directions.None;
+			int distanceX = Math.Abs(targetPosition.X - this.Glide.MapPosition.X);
+			int distanceY = Math.Abs(targetPosition.Y - this.Glide.MapPosition.Y);
+			bool horizontalOpen = false;
+			bool verticalOpen = false;
+			if (targetPosition.X < this.Glide.MapPosition.X)
+				horizontal = Directions.Left;
+			else if (targetPosition.X > this.Glide.MapPosition.X)
+				horizontal = Directions.Right;
+			if (horizontal != Directions.None)
+				horizontalOpen = this._availableDirectionsToMove[(int) horizontal];
+			Directions vertical = Directions.None;
+			if (targetPosition.Y < this.Glide.MapPosition.Y)
+				vertical = Directions.Up;
+			else if (targetPosition.Y > this.Glide.MapPosition.Y)
+				vertical = Directions.Down;
+			if (vertical != Directions.None)
+				verticalOpen = this._availableDirectionsToMove[(int) vertical];
+			bool moved = false;
+			if (distanceX > distanceY)
 			{
-				if (flag1)
-					flag3 = this.TryMove(directions1);
+				if (horizontalOpen)
+					moved = this.TryMove(horizontal);
 				else
-					flag3 = this.TryMove(directions3);
+					moved = this.TryMove(vertical);
 			}
-			else if (flag2)
-				flag3 = this.TryMove(directions3);
+			else if (verticalOpen)
+				moved = this.TryMove(vertical);
 			else
-				flag3 = this.TryMove(directions1);
-			if (!flag3)
+				moved = this.TryMove(horizontal);
+			if (!moved)
 			{
-				this.Facing = directions1 == Directions.None ? directions3 : directions1;
+				this.Facing = horizontal == Directions.None ? vertical : horizontal;
 				return false;
 			}
 			else
