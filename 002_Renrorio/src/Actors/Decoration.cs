@@ -18,13 +18,12 @@ namespace Renrorio.Actors {
         /// </summary>
         public static Decoration CreateFromDefinition(DecorationDefinition def) {
             var result = new Decoration();
-            // The definition is cast to ThingDefinition to read its TileIndex and GridPosition.
-            var tileIndex = ((ThingDefinition)def).TileIndex;
+            var tileIndex = def.TileIndex;
             tileIndex.FrameCount = def.Frames;
             // The speed enum is turned into a fraction first, then into the tile's frame delay.
             tileIndex.FrameDelay = TileIndex.GetFrameRateFromFloat(GetFrameRateFromAnimationSpeed(def.AnimationSpeed));
             result.Sprite = TileFactory.CreateMapTile(tileIndex);
-            result.Glide.MapPosition = ((ThingDefinition)def).GridPosition;
+            result.Glide.MapPosition = def.GridPosition;
             return result;
         }
 

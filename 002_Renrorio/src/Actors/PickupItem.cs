@@ -2,25 +2,26 @@ using System;
 using Renrorio.Actors.Creatures;
 using Renrorio.MapData;
 using Renrorio.GameModes;
+using Renrorio.Items;
 
 namespace Renrorio.Actors
 {
     public class PickupItem : Actor
     {
-        public Items.Item ItemRepresented { get { return _itemRepresented; } }
+        public Item ItemRepresented { get { return _itemRepresented; } }
         /// <summary>
         /// Replaced by the constructor, which every instance goes through.
         /// </summary>
-        Items.Item _itemRepresented = new Renrorio.Items.WizardScroll();
+        Item _itemRepresented = new WizardScroll();
 
-        public PickupItem(Items.Item itemRepresented)
+        public PickupItem(Item itemRepresented)
         {
             _itemRepresented = itemRepresented;
 
             // The pickup draws with the item's own tile, so it looks like the item it gives.
             Sprite = itemRepresented.Tile;
 
-            if (itemRepresented is Renrorio.Items.SummonSoulEmblem)
+            if (itemRepresented is SummonSoulEmblem)
             {
                 // Start the emblems off with an elevation, so they look cooler.
                 Elevation = 4;
@@ -30,7 +31,7 @@ namespace Renrorio.Actors
         /// <summary>
         /// The touching creature is not used; the item always goes to the action mode's inventory.
         /// </summary>
-        public override void Activate(Renrorio.Actors.Creatures.Creature mc)
+        public override void Activate(Creature mc)
         {
             // No matter what happens, the pickup will go away. We may not be able to obtain it, but it goes away
             // as it was not sent where we could take it.
@@ -50,30 +51,30 @@ namespace Renrorio.Actors
             return ItemRepresented.Name + " [pickup]";
         }
 
-        public static PickupItem CreateFromDefinition(Renrorio.MapData.PickupItemDefinition def)
+        public static PickupItem CreateFromDefinition(PickupItemDefinition def)
         {
-            Items.Item i = null;
+            Item i = null;
 
             switch (def.Type)
             {
                 // For gold, def.Value is the amount in the bag; the other types ignore it except
                 // emblems.
                 case VisibleItemTypes.BagOfGold:
-                    i = new Items.BagOfGold(def.Value);
+                    i = new BagOfGold(def.Value);
                     break;
                 case VisibleItemTypes.WizardCool:
-                    i = new Renrorio.Items.WizardScroll();
+                    i = new WizardScroll();
                     break;
                 case VisibleItemTypes.SingularityStash:
                     // For emblems, def.Value is read as a CreatureTypes value rather than an
                     // amount.
-                    i = new Renrorio.Items.SummonSoulEmblem((CreatureTypes)def.Value);
+                    i = new SummonSoulEmblem((CreatureTypes)def.Value);
                     break;
                 case VisibleItemTypes.Potion:
-                    i = new Renrorio.Items.HealthPotion();
+                    i = new HealthPotion();
                     break;
                 case VisibleItemTypes.SoulOrb:
-                    i = new Renrorio.Items.SoulOrb(0);
+                    i = new SoulOrb(0);
                     break;
             }
 
@@ -82,7 +83,7 @@ namespace Renrorio.Actors
             // here.
             return new PickupItem(i)
             {
-                Glide = { MapPosition = ((ThingDefinition)def).GridPosition }
+                Glide = { MapPosition = def.GridPosition }
             };
         }
     }

@@ -149,7 +149,7 @@ public static class TileFactory
 
 	public static Sprite CreateSpawnerTile(SpawnerDefinition def)
 	{
-		return new Sprite(TileFactory.SpriteBatch, TileFactory._tileSheets[TileSheets.SoulcasterMiscTileSheet], ((ThingDefinition) def).TileIndex);
+		return new Sprite(TileFactory.SpriteBatch, TileFactory._tileSheets[TileSheets.SoulcasterMiscTileSheet], def.TileIndex);
 	}
 
 	public static Sprite CreateMapTile(TileIndex index)
@@ -163,14 +163,14 @@ public static class TileFactory
 	/// </summary>
 	public static Sprite[,] CreateMapTiles()
 	{
-		Texture2D texture2D = TileFactory._tileSheets[TileFactory.CurrentTileSheet];
-		int num1 = texture2D.Width / 16;
-		int num2 = texture2D.Height / 16;
-		Sprite[,] spriteArray = new Sprite[num1, num2];
-		for (int y = 0; y < num2; ++y)
+		Texture2D sheet = TileFactory._tileSheets[TileFactory.CurrentTileSheet];
+		int widthInTiles = sheet.Width / 16;
+		int heightInTiles = sheet.Height / 16;
+		Sprite[,] spriteArray = new Sprite[widthInTiles, heightInTiles];
+		for (int y = 0; y < heightInTiles; ++y)
 		{
-			for (int x = 0; x < num1; ++x)
-				spriteArray[x, y] = new Sprite(TileFactory.SpriteBatch, texture2D, new TileIndex(x, y));
+			for (int x = 0; x < widthInTiles; ++x)
+				spriteArray[x, y] = new Sprite(TileFactory.SpriteBatch, sheet, new TileIndex(x, y));
 		}
 		return spriteArray;
 	}

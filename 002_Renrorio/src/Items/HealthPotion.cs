@@ -14,7 +14,7 @@ namespace Renrorio.Items
         public HealthPotion()
             : base("Health Potion", 150)
         {
-            this.SalesPitch = "You would be wise to" + System.Environment.NewLine + "carry one of these.";
+            this.SalesPitch = "You would be wise to" + Environment.NewLine + "carry one of these.";
             this.ToolTipText = "Restores health on death";
 
             _sprite = TileFactory.CreateMiscTile(new TileIndex(5, 7, 2, 8));

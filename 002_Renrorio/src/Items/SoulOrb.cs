@@ -14,7 +14,7 @@ namespace Renrorio.Items
         public SoulOrb(int cost)
             : base(SpiritWorld.GetStatsFor(CreatureTypes.Wizard), "Soul Orb", cost)
         {
-            this.SalesPitch = "Summon an additional " + System.Environment.NewLine +
+            this.SalesPitch = "Summon an additional " + Environment.NewLine +
                             "ally. Worth the cost!";
             this.ToolTipText = "Summon additional ally";
 

@@ -14,7 +14,7 @@ namespace Renrorio.Items
         public WizardScroll()
             : base("Scroll of Ruin", 300)
         {
-            this.SalesPitch = "Call down the fury of" + System.Environment.NewLine + "hell upon your foes!";
+            this.SalesPitch = "Call down the fury of" + Environment.NewLine + "hell upon your foes!";
             this.ToolTipText = "Damage nearby enemies";
 
             _sprite = TileFactory.CreateMiscTile(new TileIndex(0, 6, 2, 8));

@@ -84,7 +84,7 @@ namespace Renrorio.Menus
     #endregion
 
     Stack<Menu> _menuStack = new Stack<Menu>();
-    Renrorio.Graphics.TextAnimator _textAnimator;
+    TextAnimator _textAnimator;
     MerchantToolTip _toolTip = new MerchantToolTip();
 
     public override void Initialize()
@@ -92,7 +92,7 @@ namespace Renrorio.Menus
       Window.SetDimensionsCentered(16, 11);
 
       _textAnimator = new TextAnimator(Window.TopLeft + new Vector2(16));
-      _textAnimator.SetPortrait(Renrorio.Graphics.TileFactory.GetPortrait(MapData.Portraits.Complainer));
+      _textAnimator.SetPortrait(TileFactory.GetPortrait(MapData.Portraits.Complainer));
 
       DrawOffset = new Vector2(0, 48);
 

@@ -140,7 +140,7 @@ namespace Renrorio.Actors.Attacks
             // The countdown fraction runs 1 to 0, so sin peaks at the midpoint; 0.5 gives an
             // elevation of 24.
             var radians = PercentComplete * 3.14;
-            var arc = System.Math.Sin(radians) * 24;
+            var arc = Math.Sin(radians) * 24;
             this.Elevation = (int)arc;
             
             base.Update();

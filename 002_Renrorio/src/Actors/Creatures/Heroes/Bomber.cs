@@ -33,7 +33,7 @@ namespace Renrorio.Actors.Creatures.Heroes
             }
         }
 
-        protected override void Kill(Attacks.Attack deathblow)
+        protected override void Kill(Attack deathblow)
         {
             // A null deathblow skips the death bomb, so only deaths caused by an attack explode.
             if (deathblow != null)

@@ -26,7 +26,7 @@ namespace Renrorio.Actors.Creatures.Heroes {
             }
         }
 
-        protected override Actors.Attacks.Attack CreateAttack(Vector2 attackerPosition, Vector2 spawnPoint) {
+        protected override Attack CreateAttack(Vector2 attackerPosition, Vector2 spawnPoint) {
             PlaySoundEffectInWorld(SoundEffects.TankAttack);
             Attack attack = _equippedWeapon.CreateAttack(this, spawnPoint);
             // Assumes the tank's weapon is a Spear; any other weapon makes this cast throw.
