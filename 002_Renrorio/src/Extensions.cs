@@ -24,7 +24,7 @@ namespace Renrorio
         /// </summary>
         public static float ToFloat(this SpriteLayers layer)
         {
-            return (float)layer / 1.0f;
+            return (float)layer;
         }
 
         /// <summary>

@@ -118,7 +118,6 @@ namespace Renrorio.GameModes
         {
             // Actors are rebuilt from scratch, so any per-actor state set in the editor is lost on
             // each change.
-            _actors = null;
             _actors = WorldViewer.AllActorsInFloor(CurrentFloor);
             foreach (Actor a in _actors)
             {
@@ -276,9 +275,8 @@ namespace Renrorio.GameModes
                 return;
             }
 
-            // Screen tile plus scroll in tiles; the 16 here is the tile size, e.g. scroll 40 adds
-            // 2 tiles.
-            MapGridPosition highlightPosition = new MapGridPosition(mapPosition.X + this.ScrollPosition.X / 16, mapPosition.Y + this.ScrollPosition.Y / 16);
+            // Screen tile plus scroll in tiles, e.g. scroll 40 adds 2 tiles.
+            MapGridPosition highlightPosition = new MapGridPosition(mapPosition.X + this.ScrollPosition.X / SoulcasterGame.SpriteSize, mapPosition.Y + this.ScrollPosition.Y / SoulcasterGame.SpriteSize);
             if (highlightPosition.X < 0 || highlightPosition.X >= CurrentFloor.GridWidth || highlightPosition.Y < 0 ||
                 highlightPosition.Y >= CurrentFloor.GridHeight)
             {
@@ -490,7 +488,7 @@ namespace Renrorio.GameModes
         /// </summary>
         public override void Initialize()
         {
-            Renrorio.Editor.MainEditor.TilesetsDataPath = SoulcasterGame.ContentEditorSaveDirectory + "/Tilesets/";
+            MainEditor.TilesetsDataPath = SoulcasterGame.ContentEditorSaveDirectory + "/Tilesets/";
             mouseBox = SoulcasterGame.ContentManager.Load<Texture2D>("PurpleBox");
             grayBlock = SoulcasterGame.ContentManager.Load<Texture2D>("grayblock");
             startPositionTile = TileFactory.CreateMiscTile(new TileIndex(13, 15));

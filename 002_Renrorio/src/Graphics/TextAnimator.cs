@@ -74,9 +74,7 @@ public class TextAnimator
 	{
 		// The timer starts at 0, so the first Update reveals a character at once; after that one
 		// is revealed every 2 updates.
-		int textAnimationTimer = this._textAnimationTimer - 1;
-		this._textAnimationTimer = textAnimationTimer;
-		if (textAnimationTimer > 0 || !this.TextAnimating)
+		if (--this._textAnimationTimer > 0 || !this.TextAnimating)
 			return;
 		this._textAnimationTimer = this._textAnimationDelay;
 		++this._textAnimationCurrentLength;

@@ -69,8 +69,7 @@ namespace Renrorio.Items
         public Menu CreateMenu()
         {
             Menu menu = new Menu(SalesPitch);
-            MenuItem buy = new MenuItem(this, true);
-            menu.AddItem(buy);
+            menu.AddItem(new MenuItem(this, true));
             MenuItem cancel = new MenuItem("On second thought...", MenuActions.Cancel);            
             cancel.Icon = TileFactory.CreateMiscTile(new TileIndex(1, 7));
             menu.AddItem(cancel);

@@ -46,8 +46,7 @@ namespace Renrorio.Items {
                     break;
             }
             var animation = TileFactory.CreateMiscTile( animationTile, 4, 0.25f );
-            var facing = attacker.FacingPosition;
-            return new MeleeAttack( attacker, AttackPower, 10, facing, animation );
+            return new MeleeAttack( attacker, AttackPower, 10, attacker.FacingPosition, animation );
         }
     }
 }

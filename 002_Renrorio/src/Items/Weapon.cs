@@ -44,9 +44,8 @@ namespace Renrorio.Items
         public override Attack CreateAttack(Creature attacker, Vector2 targetPosition)
         {
             // Flies at speed 2.0 toward the target.
-            FlyingSickle sickle = new FlyingSickle(attacker, AttackPower,
+            return new FlyingSickle(attacker, AttackPower,
                 attacker.Glide.PositionVector, 2.0f, targetPosition, null, false);
-            return sickle;
         }
     }
 
@@ -58,9 +57,8 @@ namespace Renrorio.Items
         {
             // Animated misc tile with 4 frames at 0.125 per frame.
             Sprite tile = TileFactory.CreateMiscTile(new TileIndex(3, 13), 4, 0.125f);
-            ExplodingGoldBag bag = new ExplodingGoldBag(attacker,
+            return new ExplodingGoldBag(attacker,
                 attacker.Glide.PositionVector, tile);
-            return bag;
         }
     }
 
@@ -91,8 +89,7 @@ namespace Renrorio.Items
             // Single-frame tile chosen to match the attacker's facing.
             Sprite tile = TileFactory.CreateMiscTile(stinger, 1, 0.125f);
 
-            PoisonStinger pStinger = new PoisonStinger(attacker, attacker.Glide.PositionVector, tile);
-            return pStinger;
+            return new PoisonStinger(attacker, attacker.Glide.PositionVector, tile);
         }
     }
 
@@ -108,10 +105,9 @@ namespace Renrorio.Items
 
         public override Attack CreateAttack(Creature attacker, Vector2 targetPosition)
         {
-            ProjectileAttack arrow = new ProjectileAttack(attacker, AttackPower,
+            return new ProjectileAttack(attacker, AttackPower,
                 attacker.Glide.PositionVector,
                 2.0f * 3.0f, targetPosition, null, Piercing);
-            return arrow;
         }
     }
 

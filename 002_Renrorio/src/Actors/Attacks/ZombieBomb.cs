@@ -15,8 +15,6 @@ namespace Renrorio.Actors.Attacks
         public ZombieBomb(Creature attacker, Vector2 spawnPoint, Vector2 targetPoint)
             : base(attacker, 45, spawnPoint, null)
         {
-
-
             // Sprite column steps by facing, one column per direction from column 8 on row 4.
             Sprite = TileFactory.CreateCreatureTile(new AnimationDefinition(
                 TileSheets.Monster,
@@ -35,11 +33,8 @@ namespace Renrorio.Actors.Attacks
                 this.Glide.MoveSpeed = 0.5f;
                 this.Glide.MoveTargetPosition(attacker.Facing, 16);
             }
-
-            
         }
 
-       
         public override void Update()
         {
             // Timer counts down from 50, so the groan plays 35 frames in.
@@ -72,8 +67,6 @@ namespace Renrorio.Actors.Attacks
                     GameWorld.AddActor(explosion);
                 }
 
-
-
                 Destroy();
             }
 
@@ -91,9 +84,7 @@ namespace Renrorio.Actors.Attacks
 
     class ZombieExplosion : BombExplosion
     {
-
         readonly float LifeTime;
-
 
         /// <summary>
         /// The damage argument is ignored; every piece deals 25.
@@ -101,41 +92,26 @@ namespace Renrorio.Actors.Attacks
         public ZombieExplosion(Attack parentAttack, Creature attacker, int damage, bool unstable, int[] stageTimes, Vector2 mapPosition, Sprite tile)
             : base(parentAttack, attacker, 25, unstable, stageTimes, mapPosition, tile)
         {
-
-
             lifeTimer = 32;
             LifeTime = 32;
         }
 
         public override void Update()
         {
-
-
-
             // lifeTimer falls from 32 to 0, so the sine arc rises to 18 at mid-flight and lands at
             // zero.
             double val = PercentComplete * 3.14;
 
-
-
-            int elevation = (int)(System.Math.Sin(val) * 18);
-
-            Elevation = elevation;
+            Elevation = (int)(Math.Sin(val) * 18);
 
             base.Update();
-
-
         }
 
         double PercentComplete
         {
             get
             {
-
-
-                return (double)lifeTimer / (double)LifeTime;
-
-
+                return (double)lifeTimer / LifeTime;
             }
         }
 

@@ -137,7 +137,7 @@ namespace Renrorio.Actors.Creatures.Heroes
         /// Spends one potion to restore the main character's health; returns false without effect
         /// when none are left. MainCharacter must be set.
         /// </summary>
-        public Boolean TryUsePotion()
+        public bool TryUsePotion()
         {
             if (_potionsTotal == 0)
             {
@@ -218,7 +218,7 @@ namespace Renrorio.Actors.Creatures.Heroes
         /// </summary>
         public SoulOrb GetNextSoulOrb()
         {
-            if (_soulOrbsTotal >= 5)
+            if (_soulOrbsTotal >= _soulOrbList.Length)
             {
                 return null;
             }
@@ -390,18 +390,15 @@ namespace Renrorio.Actors.Creatures.Heroes
         {
             var result = new Menu("Greetings, traveler!" + Environment.NewLine + "What'll it be today?");
 
-            var hero = new MenuItem(new HeroItemMenu(this));
-            result.AddItem(hero);
+            result.AddItem(new MenuItem(new HeroItemMenu(this)));
 
             foreach (var summonType in _summonUpgradeList.Keys)
             {
                 var stats = SpiritWorld.GetStatsFor( summonType);
-                var summon = new MenuItem(new SummonUpgradePurchaseMenu(this, stats));
-                result.AddItem(summon);
+                result.AddItem(new MenuItem(new SummonUpgradePurchaseMenu(this, stats)));
             }
 
-            var exit = MenuItem.Exit;
-            result.AddItem(exit);
+            result.AddItem(MenuItem.Exit);
 
             return result;
         }
@@ -570,25 +567,21 @@ namespace Renrorio.Actors.Creatures.Heroes
                 // then heals (see AddPotion).
                 if (Inventory._potionsTotal < 3 || !Inventory.MainCharacter.IsAtFullHealth)
                 {
-                    var potion = new MenuItem(new HealthPotion());
-                    result.AddItem(potion);
+                    result.AddItem(new MenuItem(new HealthPotion()));
                 }
 
                 if (Inventory._scrollsTotal < 3)
                 {
-                    var scroll = new MenuItem(new WizardScroll());
-                    result.AddItem(scroll);
+                    result.AddItem(new MenuItem(new WizardScroll()));
                 }
 
                 SoulOrb orb = Inventory.GetNextSoulOrb();
                 if (orb != null)
                 {
-                    var soul = new MenuItem(orb);
-                    result.AddItem(soul);
+                    result.AddItem(new MenuItem(orb));
                 }
 
-                var exit = MenuItem.Exit;
-                result.AddItem(exit);
+                result.AddItem(MenuItem.Exit);
 
                 return result;
             }
@@ -712,8 +705,7 @@ namespace Renrorio.Actors.Creatures.Heroes
 
                 if (upgrade != null)
                 {
-                    var item = new MenuItem(upgrade);
-                    menu.AddItem(item);
+                    menu.AddItem(new MenuItem(upgrade));
                 }
             }
 
@@ -735,8 +727,7 @@ namespace Renrorio.Actors.Creatures.Heroes
 
                 if (upgrade != null)
                 {
-                    var item = new MenuItem(upgrade);
-                    menu.AddItem(item);
+                    menu.AddItem(new MenuItem(upgrade));
                 }
             }
 
@@ -774,8 +765,7 @@ namespace Renrorio.Actors.Creatures.Heroes
 
                 if (upgrade != null)
                 {
-                    var item = new MenuItem(upgrade);
-                    menu.AddItem(item);
+                    menu.AddItem(new MenuItem(upgrade));
                 }
             }
 
@@ -797,8 +787,7 @@ namespace Renrorio.Actors.Creatures.Heroes
 
                 if (upgrade != null)
                 {
-                    var item = new MenuItem(upgrade);
-                    menu.AddItem(item);
+                    menu.AddItem(new MenuItem(upgrade));
                 }
             }
 
