@@ -100,7 +100,7 @@ namespace Renrorio.GameModes
             return _actors.OfType<Creature>().Where(c => c.Alive && !c.IsExpired && c.Faction != creature.Faction).ToList();
         }
 
-        public Creature GetNearestFoe(Creature seeker, float rangeInPixels, bool requireLineOfSight, bool flag2)
+        public Creature GetNearestFoe(Creature seeker, float rangeInPixels, bool requireLineOfSight, bool unused)
         {
             return NearestFoe(seeker, rangeInPixels, foe => !requireLineOfSight || HasLineOfSight(seeker, foe, ClipTypes.Flying));
         }

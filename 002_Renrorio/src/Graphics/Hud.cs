@@ -139,39 +139,39 @@ namespace Renrorio.Graphics {
             Sprite tile;
             // The merchant has no summons or scrolls, so those slots are not drawn at all.
             if (!ActionMode.Instance.PlayingAsMerchant) {
-                for (var aa = 0; aa < 5; aa++) {
+                for (var slot = 0; slot < 5; slot++) {
                     // Five fixed slots: active summons first, then free capacity up to MaxSummons,
                     // then empty. With 2 active and max 3 this draws used, used, unused, empty,
                     // empty.
-                    if (aa < SummonProvider.ActiveSummonsCount)
+                    if (slot < SummonProvider.ActiveSummonsCount)
                         tile = usedSoulIcon; // Active
-                    else if (aa < SummonProvider.MaxSummons)
+                    else if (slot < SummonProvider.MaxSummons)
                         tile = unusedSoulIcon; // Max but not active
                     else
                         tile = emptySlotIcon; // Not available
-                    tile.DrawPosition = new Point(soulsScreenPosition.X + aa * 16, soulsScreenPosition.Y);
+                    tile.DrawPosition = new Point(soulsScreenPosition.X + slot * 16, soulsScreenPosition.Y);
                     tile.Draw();
                 }
 
                 // Draw scrolls/bombs
-                for (var aa = 0; aa < 3; aa++) {
-                    if (aa < ActionMode.Instance.Inventory.ScrollsTotal) {
-                        scrollTile.DrawPosition = new Point(scrollsScreenPosition.X + aa * 16, scrollsScreenPosition.Y);
+                for (var slot = 0; slot < 3; slot++) {
+                    if (slot < ActionMode.Instance.Inventory.ScrollsTotal) {
+                        scrollTile.DrawPosition = new Point(scrollsScreenPosition.X + slot * 16, scrollsScreenPosition.Y);
                         scrollTile.Draw();
                     } else {
-                        missingScrollTile.DrawPosition = new Point(scrollsScreenPosition.X + aa * 16, scrollsScreenPosition.Y);
+                        missingScrollTile.DrawPosition = new Point(scrollsScreenPosition.X + slot * 16, scrollsScreenPosition.Y);
                         missingScrollTile.Draw();
                     }
                 }
             }
 
             // Draw potions or missingPotions as necessary
-            for (var aa = 0; aa < 3; aa++) {
-                if (aa < ActionMode.Instance.Inventory.PotionsTotal) {
-                    potionTile.DrawPosition = new Point(potionsScreenPosition.X + aa * 16, potionsScreenPosition.Y);
+            for (var slot = 0; slot < 3; slot++) {
+                if (slot < ActionMode.Instance.Inventory.PotionsTotal) {
+                    potionTile.DrawPosition = new Point(potionsScreenPosition.X + slot * 16, potionsScreenPosition.Y);
                     potionTile.Draw();
                 } else {
-                    missingPotionTile.DrawPosition = new Point(potionsScreenPosition.X + aa * 16, potionsScreenPosition.Y);
+                    missingPotionTile.DrawPosition = new Point(potionsScreenPosition.X + slot * 16, potionsScreenPosition.Y);
                     missingPotionTile.Draw();
                 }
             }

@@ -41,7 +41,7 @@ namespace Renrorio.Menus
       });
       // Nudged reads this tag back as a MouseButtons value to know which button to remap.
       _miMouse1.Tag = MouseButtons.LeftButton;
-      _miMouse1.Nudged += new MenuEventHandler(miMouse1_Nudged);
+      _miMouse1.Nudged += new MenuEventHandler(miMouse_Nudged);
       _mainMenu.AddItem(_miMouse1);
 
       _miMouse2 = new MultiMenuItem(new List<string>
@@ -54,7 +54,7 @@ namespace Renrorio.Menus
       _miMouse2.Tag = MouseButtons.RightButton;
       // Both items share one handler; it acts on the selected item, not on the sender, so this
       // works for the right button too.
-      _miMouse2.Nudged += new MenuEventHandler(miMouse1_Nudged);
+      _miMouse2.Nudged += new MenuEventHandler(miMouse_Nudged);
       _mainMenu.AddItem(_miMouse2);
 
       MenuItem miOK = new MenuItem("(OK)", MenuActions.Cancel);
@@ -66,13 +66,13 @@ namespace Renrorio.Menus
       DrawOffset = new Vector2(0, 16);
 
       // Center the header text
-      int charWidth = FloorNameDisplay.GetCenterDrawPosition(_mainMenu.HeaderText);
-      _headerTextPosition = new Vector2(charWidth, Window.TopLeft.Y + 16);
+      int x = FloorNameDisplay.GetCenterDrawPosition(_mainMenu.HeaderText);
+      _headerTextPosition = new Vector2(x, Window.TopLeft.Y + 16);
 
       base.Initialize();
     }
 
-    void miMouse1_Nudged(object sender, MenuEventArgs e)
+    void miMouse_Nudged(object sender, MenuEventArgs e)
     {
       MultiMenuItem mi = _mainMenu.SelectedItem as MultiMenuItem;
 

@@ -32,7 +32,7 @@ namespace Renrorio.Menus
         /// </summary>
         public bool ShowConfirmationOnNewGame { get; set; }
 
-        void _selectGameTypeMenu_Back(object sender, EventArgs e)
+        void _newGameMenu_Back(object sender, EventArgs e)
         {
             _unlockedGameTypeSelected = Unlockables.None;
             Window.Close();
@@ -52,7 +52,7 @@ namespace Renrorio.Menus
             base.Focus();
         }
 
-        private void miNormal_Selected(object sender, MenuEventArgs e)
+        private void miMode_Selected(object sender, MenuEventArgs e)
         {
             // Every mode item stores its Unlockables value in Tag; the Back item has no Tag.
             _unlockedGameTypeSelected = (Unlockables) (((MenuItem) sender).Tag);
@@ -76,7 +76,7 @@ namespace Renrorio.Menus
         {
             MenuItem item;
             item = new MenuItem(ActionMode.GetGameModeName(mode), MenuActions.OK, ActionMode.Instance.GetIconForMode(mode));
-            item.Selected += miNormal_Selected;
+            item.Selected += miMode_Selected;
             item.Tag = mode;
             return item;
         }
@@ -89,10 +89,10 @@ namespace Renrorio.Menus
         {
             MenuItem item;
             _newGameMenu = new Menu("New Game");
-            _newGameMenu.Back += _selectGameTypeMenu_Back;
+            _newGameMenu.Back += _newGameMenu_Back;
 
             item = new MenuItem("Normal", MenuActions.OK);
-            item.Selected += miNormal_Selected;
+            item.Selected += miMode_Selected;
             item.Tag = Unlockables.NormalMode;
             _newGameMenu.AddItem(item);
 

@@ -64,7 +64,7 @@ namespace Renrorio.Menus
             _window.Open();
         }
 
-        Dictionary<TutorialToolTips, PlayerActions> _actionToTutorialTable = new Dictionary<TutorialToolTips, PlayerActions>()
+        Dictionary<TutorialToolTips, PlayerActions> _tutorialToActionTable = new Dictionary<TutorialToolTips, PlayerActions>()
             {
                 {TutorialToolTips.SummonArcher, PlayerActions.SummonArcher},
                 {TutorialToolTips.SummonBomber, PlayerActions.SummonBomber},
@@ -77,7 +77,7 @@ namespace Renrorio.Menus
         public void ShowTutorial(TutorialToolTips tutorial)
         {
             // Throws KeyNotFoundException for any tutorial value missing from this table.
-            PlayerActions tutorialAction = _actionToTutorialTable[tutorial];
+            PlayerActions tutorialAction = _tutorialToActionTable[tutorial];
 
             Microsoft.Xna.Framework.Input.Keys key = SoulcasterGame.PlayerOneController.GetKeyMappedToAction(tutorialAction);
 

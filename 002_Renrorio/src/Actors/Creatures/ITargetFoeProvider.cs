@@ -12,7 +12,7 @@ namespace Renrorio.Actors.Creatures
         /// The nearest foe within range, optionally only one in line of sight; the last flag is
         /// not used.
         /// </summary>
-        Creature GetNearestFoe(Creature seeker, float rangeInPixels, bool requireLineOfSight, bool flag2);
+        Creature GetNearestFoe(Creature seeker, float rangeInPixels, bool requireLineOfSight, bool unused);
 
         /// <summary>
         /// The nearest foe within range that the seeker could walk to in a straight line.
